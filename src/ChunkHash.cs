@@ -31,6 +31,10 @@ public class ChunkHash {
 		return chunks[i];
 	}
 
+	public LinkedList<Chunk> this[int i] {
+		get { return get(i); }
+	}
+
 	public Chunk get(long x, long y) {
 		int h = hash(x, y);
 		foreach (Chunk c in chunks[h]) {

@@ -2250,7 +2250,7 @@ public class Game : MonoBehaviour {
             failProduct = new Item(recipe.failProduct);
         }
 
-        if (t == Recipe.Type.combine) {
+        if (t == Recipe.Type.merge) {
             /* 1. Remove combining items from player inventory. */
             Item item1 = player.getInventoryItem(UI.inventoryPositionSelected);
 
@@ -2771,7 +2771,7 @@ public class Game : MonoBehaviour {
             }
 
             /* Tile building LATERAL - only in sides right now... */
-            if (player.Tool.placeTile != Tile.Type.none) {
+            if (player.Tool.placeTile != Tile.Type.no_tile) {
                 /* In the direction the player is facing, look for a tile ADJ to the active tile they are on. */
 
                 int dir = player.Direction;
@@ -2815,7 +2815,7 @@ public class Game : MonoBehaviour {
                 }
             }
 
-            if (player.Tool.placeBlock != Block.Type.none) { // Block building.
+            if (player.Tool.placeBlock != Block.Type.no_block) { // Block building.
                 int dir = player.Direction;
                 if (dir == 0) {
                     dir = 2;

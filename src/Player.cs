@@ -473,7 +473,7 @@ public class Player : Mob {
                         if (Game.gameState == Game.State.crafting) {
                             Game.gameState = Game.State.inventory;
                         }
-                        if (inventory[j,k].ItemType != Item.Type.none) {
+                        if (inventory[j,k].ItemType != Item.Type.no_item) {
                             Item.setupItem(inventory[j,k]);
                         }
                         else {
@@ -489,7 +489,7 @@ public class Player : Mob {
             // The equipped tool decays under the same rules as the inventory items.
             if (tool.life == 0) {
                 tool.ItemType = Item.getDecayedItem(tool.ItemType);
-                if (tool.ItemType != Item.Type.none) {
+                if (tool.ItemType != Item.Type.no_item) {
                     Item.setupItem(tool);
                 }
                 else {

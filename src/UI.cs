@@ -332,7 +332,7 @@ public class UI : MonoBehaviour
 
     void OnGUI()
     {
-        if (Game.gameState == Game.State.intro_splash) {
+        if (Game.gameState == Game.State.splash_screen) {
             splash_logo.enabled = true;
             Color tempColor = splash_logo.color;
             // The logo alpha rises from 0 to 1 over the first second; from 3 seconds on it falls

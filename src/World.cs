@@ -141,7 +141,7 @@ public class World
 				Pack.Type packType = Pack.getPackType(mob);
 				
 				//check if the mob is in special packs...dont convert if it is
-				if(packType == Pack.Type.NONE) {
+				if(packType == Pack.Type.no_type) {
 					mob.die();
 					continue;
 				}
@@ -274,14 +274,14 @@ public class World
 					string name = Tile.textures[tile.TileType][0].name + "_" + chunk.X + "_" + chunk.Y
 						+ "_" + i + "_" + j + " " + tile.debug;
 						
-					GameObject tileGO = tile.spawnGameObject(name);		
+					tile.spawnGameObject(name);		
 						
 					Block block = chunk.getBlock(i,j);
 					if(block == null) continue;
 					
 					string blockName = Block.textures[block.BlockType][0].name + "_" + chunk.X + "_" + chunk.Y
 							+ "_" + i + "_" + j;
-					GameObject blockGO = block.spawnGameObject(blockName);
+					block.spawnGameObject(blockName);
 				}
 			}
 			// Fog is added after all tile and block objects of the chunk exist.
