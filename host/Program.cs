@@ -87,8 +87,9 @@ public static class Program
 		s.Append("\n  gui: ").Append(string.Join(" | ", Engine.GuiTexts.Where(t => !string.IsNullOrEmpty(t))));
 		Player p = Game.player;
 		if (p != null && p.gameObject != null) {
+			// The ground is the x/z plane.
 			Vector3 pos = p.Position;
-			s.AppendFormat("\n  player: position ({0:F2}, {1:F2}) health {2} hunger {3} knowledge {4}", pos.x, pos.y, p.Health, p.Hunger, Player.knowledge);
+			s.AppendFormat("\n  player: position ({0:F2}, {1:F2}) health {2} hunger {3} knowledge {4}", pos.x, pos.z, p.Health, p.Hunger, Player.knowledge);
 			s.Append("\n  tool: ").Append(Describe(p.Tool)).Append("  head: ").Append(Describe(p.Head)).Append("  body: ").Append(Describe(p.Body));
 			s.Append("\n  inventory: ").Append(Describe(p.inventory.Cast<Item>()));
 		}

@@ -83,7 +83,7 @@ namespace UnityEngine
 			string basePath = Path.Combine(Folder(), name);
 			if (File.Exists(basePath + ".png")) {
 				byte[] h = new byte[24];
-				using (FileStream f = File.OpenRead(basePath + ".png")) f.Read(h, 0, 24);
+				using (FileStream f = File.OpenRead(basePath + ".png")) f.ReadExactly(h, 0, 24);
 				return new Texture2D(BigEndian(h, 16), BigEndian(h, 20));
 			}
 			if (File.Exists(basePath + ".wav")) {
