@@ -155,6 +155,12 @@ public class Chunk {
 			// to match.
 			if (item.life == 0) {
 				item.ItemType = Item.getDecayedItem(item.ItemType);
+				// Nothing is left of it: the item leaves the chunk and is destroyed.
+				if (item.ItemType == Item.Type.no_item) {
+					Items.Remove(item);
+					item.destroy();
+					continue;
+				}
 				Item.setupItem(item);
 				item.gameObject.renderer.material.mainTexture = Item.textures[item.ItemType];
 			}

@@ -172,10 +172,11 @@ public class CookingUtility
 					}
 					// Ash is the end of the chain, so the ash product slot is left as is rather
 					// than refilled.
-					if(b.container[Block.COOKING_PRODUCT].ItemType != Item.Type.ash)
+					// The product slot is refilled with the first product of the new target's
+					// recipe; a recipe with no products leaves it as it is.
+					if(b.container[Block.COOKING_PRODUCT].ItemType != Item.Type.ash
+						&& getRecipe(b.container[Block.COOKING_TARGET]).products.Length > 0)
 					{
-						// The product slot is refilled with the first product of the new target's
-						// recipe; recipes with no products cannot be refilled here.
 						b.container[Block.COOKING_PRODUCT] = new Item(getRecipe(b.container[Block.COOKING_TARGET]).products[0]);
 					}
                     b.Data = (b.Data & 4194303); //clear progress

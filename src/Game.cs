@@ -426,20 +426,24 @@ public class Game : MonoBehaviour {
             // A chunk is queued for unloading only once, thanks to the Contains check. It is
             // marked unloaded at the same time, so the collision checks skip it while it waits to
             // be written.
-            for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++) {
-                foreach (Chunk chunk in activeWorld.loadedChunks[i]) {
-                    if (shouldRemoveChunk(playerChunkCoor, new Point((int) chunk.X, (int) chunk.Y))
-                        && !unloadChunks.Contains(chunk)) {
-                        unloadChunks.Add(chunk);
-                        chunk.prepareUnload();
-                        chunk.unloaded = true;
+            // The unloading thread holds the list's lock while it saves, so the main thread takes
+            // it too.
+            lock (unloadChunks) {
+                for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++) {
+                    foreach (Chunk chunk in activeWorld.loadedChunks[i]) {
+                        if (shouldRemoveChunk(playerChunkCoor, new Point((int) chunk.X, (int) chunk.Y))
+                            && !unloadChunks.Contains(chunk)) {
+                            unloadChunks.Add(chunk);
+                            chunk.prepareUnload();
+                            chunk.unloaded = true;
+                        }
                     }
                 }
-            }
 
-            // Remove each chunks from GIVEN WORLD after being written to file.
-            foreach (Chunk chunk in unloadChunks) {
-                activeWorld.removeChunk(chunk);
+                // Remove each chunks from GIVEN WORLD after being written to file.
+                foreach (Chunk chunk in unloadChunks) {
+                    activeWorld.removeChunk(chunk);
+                }
             }
 
             // A new thread is started on each half-second pass that queued chunks. Each one locks
@@ -556,7 +560,7 @@ public class Game : MonoBehaviour {
 
         Vector2 respawnChunk = World.getChunkWorldPosition(respawnPoint.x, respawnPoint.y);
 
-        player = new Player(-respawnChunk.x, respawnChunk.x);
+        player = new Player(-respawnChunk.x, respawnChunk.y);
         player.name = name;
         player.id = ++Player.currentID;
 
@@ -597,6 +601,20 @@ public class Game : MonoBehaviour {
         playerDeathTimer = 0;
 
         gameState = State.ingame;
+    }
+
+    /// <summary>
+    /// Writes the active world's loaded chunks to their region files, as the world is left. The
+    /// unloading thread's lock keeps the two from writing a region file at once.
+    /// </summary>
+    private void saveLoadedChunks() {
+        List<Chunk> chunks = new List<Chunk>();
+        for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++) {
+            chunks.AddRange(activeWorld.loadedChunks[i]);
+        }
+        lock (unloadChunks) {
+            WorldIO.saveChunks(chunks);
+        }
     }
 
     /// <summary>
@@ -1214,6 +1232,7 @@ public class Game : MonoBehaviour {
                                     // must exist.
                                     UI.currentWrittenItem = new WrittenItem(UI.namingGridH);
                                     UI.currentWrittenItem.text.Add(new List<Character>());
+                                    return;
                             }
                         }
 
@@ -1636,7 +1655,7 @@ public class Game : MonoBehaviour {
                                 player.setInventoryItem(null, UI.inventoryPositionSelected);
                             }
 
-                            interactingBlock.container[Block.COOKING_PRODUCT] = prod;
+                            interactingBlock.container[Block.COOKING_PRODUCT] = new Item(prod);
 
                             UI.inventoryPositionSelected = null;
 
@@ -2017,10 +2036,10 @@ public class Game : MonoBehaviour {
                         UI.currentCharacter.pixels[UI.characterPosition.x, UI.currentCharacter.h - 1 - UI.characterPosition.y] = 1;
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_UU) && UI.currentCharacter.h < Language.CHARACTER_MAX_DIMENSION) {
                         Character.resize(UI.currentCharacter, 1, Character.Anchor.BOTTOM);
-                        if (UI.originalCharacter != null)
-                            UI.charEditU++;
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_DD) && UI.currentCharacter.h < Language.CHARACTER_MAX_DIMENSION) {
                         Character.resize(UI.currentCharacter, 1, Character.Anchor.TOP);
+                        if (UI.originalCharacter != null)
+                            UI.charEditU++;
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_LL) && UI.currentCharacter.w < Language.CHARACTER_MAX_DIMENSION) {
                         Character.resize(UI.currentCharacter, 1, Character.Anchor.RIGHT);
                         if (UI.originalCharacter != null)
@@ -2250,22 +2269,31 @@ public class Game : MonoBehaviour {
             failProduct = new Item(recipe.failProduct);
         }
 
+        // Recipe.getRecipe matches the two items in either order, so each input is taken from the
+        // slot that holds it.
+        Point slot1 = UI.inventoryPositionSelected;
+        Point slot2 = UI.inventoryPosition;
+        if (player.getInventoryItem(slot1).ItemType != recipe.item1.ItemType) {
+            slot1 = UI.inventoryPosition;
+            slot2 = UI.inventoryPositionSelected;
+        }
+
         if (t == Recipe.Type.merge) {
             /* 1. Remove combining items from player inventory. */
-            Item item1 = player.getInventoryItem(UI.inventoryPositionSelected);
+            Item item1 = player.getInventoryItem(slot1);
 
             // A stack that exactly matches the recipe's amount empties the slot. Otherwise the
             // amount is taken off.
             if (item1.Stack - recipe.item1.Stack == 0) {
-                player.setInventoryItem(null, UI.inventoryPositionSelected);
+                player.setInventoryItem(null, slot1);
             } else {
                 item1.Stack -= recipe.item1.Stack;
             }
 
-            Item item2 = player.getInventoryItem(UI.inventoryPosition);
+            Item item2 = player.getInventoryItem(slot2);
 
             if (item2.Stack - recipe.item2.Stack == 0) {
-                player.setInventoryItem(null, UI.inventoryPosition);
+                player.setInventoryItem(null, slot2);
             } else {
                 item2.Stack -= recipe.item2.Stack;
             }
@@ -2289,18 +2317,18 @@ public class Game : MonoBehaviour {
 
         } else if (t == Recipe.Type.craft) {
             
-            Item item2 = player.getInventoryItem(UI.inventoryPosition);
+            Item item2 = player.getInventoryItem(slot2);
 
             // When the target item is used up, the product takes its slot directly. A failure
             // leaves the fail product there, or an empty slot.
             if (item2.Stack - recipe.item2.Stack == 0) {
                 if (!failure) {
-                    player.setInventoryItem(new Item(product), UI.inventoryPosition);
+                    player.setInventoryItem(new Item(product), slot2);
                 } else {
                     if (failProduct != null) {
-                        player.setInventoryItem(failProduct, UI.inventoryPosition);
+                        player.setInventoryItem(failProduct, slot2);
                     } else {
-                        player.setInventoryItem(null, UI.inventoryPosition);
+                        player.setInventoryItem(null, slot2);
                     }
                 }
             } else {
@@ -2579,6 +2607,7 @@ public class Game : MonoBehaviour {
         if(playerTile != null) {
             if (playerTile.TileType == Tile.Type.cave_in) {
                 activeWorld.prepareUnload();
+                saveLoadedChunks();
                 activeWorld.unload();
                 activeWorld = underworld;
                 underworld.player = player;
@@ -2586,6 +2615,7 @@ public class Game : MonoBehaviour {
                 return;
             } else if (playerTile.TileType == Tile.Type.cave_out) {
                 activeWorld.prepareUnload();
+                saveLoadedChunks();
                 activeWorld.unload();
                 activeWorld = overworld;
                 overworld.player = player;
@@ -2767,6 +2797,9 @@ public class Game : MonoBehaviour {
                     this.audio.clip = SoundUtility.projectile_launcher;
                     this.audio.PlayOneShot(this.audio.clip);
                 }
+
+                // The shot unloads the launcher.
+                player.Tool = new Item(Projectile.getLauncherSingleUnloaded(player.Tool.ItemType));
                 return;
             }
 

@@ -779,8 +779,11 @@ public class Pack
 		if (getStance(type) == Pack.Stance.fearful || getStance(type) == Pack.Stance.passive) {
 			state = Pack.State.fleeing;
 				
-			mobs[0].aiDirection = (byte)(Random.value * 4);
-			mobs[0].aiMoving = true;
+			// A corpse keeps its pack after leaving it, so the pack may be empty.
+			if (mobs.Count > 0) {
+				mobs[0].aiDirection = (byte)(Random.value * 4);
+				mobs[0].aiMoving = true;
+			}
 
 			if (getStance(type) == Pack.Stance.passive && canFight) {
 				if (aggressor is NPC) {

@@ -114,7 +114,7 @@ public class Projectile : Entity
         projectile.launcher = launcherType;
 
         //  Calculate speed
-        double speed = PROJECTILE_BASE_SPEED * System.Math.Pow(PROJECTILE_BASE_WEIGHT / ammo.Weight, 1f / 3f);
+        double speed = PROJECTILE_BASE_SPEED * System.Math.Pow(PROJECTILE_BASE_WEIGHT / ammo.SingleWeight, 1f / 3f);
 
         if (speed > PROJECTILE_MAX_SPEED)
         {
@@ -364,6 +364,15 @@ public class Projectile : Entity
         }else if(launcher == Item.Type.wooden_atlatl_stone_light_spear)
         {
             ammo.Add(Item.Type.stone_spear_light);
+        }else if(launcher == Item.Type.wooden_atlatl_bone_light_spear)
+        {
+            ammo.Add(Item.Type.bone_light_spear);
+        }else if(launcher == Item.Type.wooden_atlatl_copper_light_spear)
+        {
+            ammo.Add(Item.Type.copper_spear_light);
+        }else if(launcher == Item.Type.wooden_atlatl_iron_light_spear)
+        {
+            ammo.Add(Item.Type.iron_spear_light);
         }else if(launcher == Item.Type.iron_hand_gun_loaded)
         {
             ammo.Add(Item.Type.iron_bullet);

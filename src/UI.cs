@@ -1072,9 +1072,9 @@ public class UI : MonoBehaviour
     public static Character getOnCharacter()
     {
         // Maps the on-screen cursor to a character index with the same scroll offset used for
-        // drawing; an empty cell gives null.
+        // drawing; an empty cell, or a cursor on no letter (the new-letter button), gives null.
         int cursorNumber = (namingPosition.y + languageScrollY) * namingGridX + namingPosition.x;
-        if (cursorNumber + 1 > Language.characters.Count) {
+        if (cursorNumber < 0 || cursorNumber + 1 > Language.characters.Count) {
             return null;
         }
         return Language.characters [cursorNumber];

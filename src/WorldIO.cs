@@ -253,9 +253,10 @@ public class WorldIO {
         string[] paramLines = bigParams[0].Split(',');
         id = Convert.ToInt32(paramLines[0]);
         int vSpacing = Convert.ToInt32(paramLines[1]);
+        // Every line ends with '|', so what follows the last one is no line.
         string[] lines = bigParams[1].Split('|');
-        foreach (string textLine in lines) {
-            text.Add(loadLine(textLine));
+        for (int i = 0; i < lines.Length - 1; i++) {
+            text.Add(loadLine(lines[i]));
         }
 
         return new KeyValuePair<int, WrittenItem>(id, new WrittenItem(text,vSpacing));
@@ -1142,14 +1143,14 @@ public class WorldIO {
     }
 
     /// <summary>
-    /// Folder names are taken after the last '\\', so this relies on paths using backslashes.
+    /// Folder names are taken after the last '\\' or '/', whichever the system's paths use.
     /// </summary>
     public static string[] getSavedGames() {
         string path = DATA_PATH + "/" + SAVES_DIRECTORY;
         if (Directory.Exists(path)) {
             string[] saves = Directory.GetDirectories(path);
             for (int i=0;i<saves.Length;i++) {
-                string[] dirParse = saves[i].Split('\\');
+                string[] dirParse = saves[i].Split('\\', '/');
                 saves[i] = dirParse[dirParse.Length-1];
             }
             return saves;
@@ -1173,7 +1174,7 @@ public class WorldIO {
         foreach (string p in paths) {
             string[] lines = File.ReadAllLines(p);
 
-            string[] pathNames = p.Split('\\');
+            string[] pathNames = p.Split('\\', '/');
             string regionName = pathNames[pathNames.Length-1];
             string[] regionNameParse = regionName.Split('_');
             regionNameParse[1] = regionNameParse[1].TrimEnd(REGION_EXT.ToCharArray());
