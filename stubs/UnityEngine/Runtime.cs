@@ -97,11 +97,10 @@ namespace UnityEngine
 
 		private static int BigEndian(byte[] b, int i) { return (b[i] << 24) | (b[i + 1] << 16) | (b[i + 2] << 8) | b[i + 3]; }
 
-		// UNITY_RESOURCES, or the first Resources/ folder above the program or the working folder.
+		// The first Resources/ folder above the program or the working folder.
 		private static string Folder()
 		{
 			if (folder != null) return folder;
-			folder = Environment.GetEnvironmentVariable("UNITY_RESOURCES");
 			foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() }) {
 				for (DirectoryInfo d = new DirectoryInfo(start); folder == null && d != null; d = d.Parent) {
 					if (Directory.Exists(Path.Combine(d.FullName, "Resources"))) folder = Path.Combine(d.FullName, "Resources");
