@@ -31,8 +31,12 @@ namespace UnityEngine
 		// Pressed for the next frame only.
 		public static void Press(string button) { Input.pressed.Add(button); }
 
-		// Held until it is set again.
-		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+		// Held until it is set again. Its key going down counts as a key down for that frame.
+		public static void SetAxis(string axis, float value)
+		{
+			if (value != 0 && Input.GetAxis(axis) == 0) Input.pressed.Add(axis);
+			Input.axes[axis] = value;
+		}
 
 		public static void Frame()
 		{
