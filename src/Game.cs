@@ -969,7 +969,7 @@ public class Game : MonoBehaviour {
                         }
                     } else if (UI.inventoryPosition.y + 1 < UI.INVENTORY_GRID_Y && UI.inventoryPosition.y + 1 > 0) {
                         UI.inventoryPosition.y += 1;
-                    } else if (UI.inventoryPosition.x <= 1) {
+                    } else if (UI.inventoryPosition.x <= 1 && UI.inventoryPosition.y < 0) {
                         UI.inventoryPosition.y += 1;
                     } else if (UI.inventoryPosition.y == -1 && UI.inventoryPosition.x == 3) {
                         UI.inventoryPosition.y += 1;
@@ -1626,7 +1626,6 @@ public class Game : MonoBehaviour {
                             gameState = State.ingame;
 
                             UI.craftingPosition = new Point(0,0);
-                            UI.inventoryPositionSelected = null;
 
                             this.audio.clip = SoundUtility.menu_select;
                             this.audio.PlayOneShot(this.audio.clip);
