@@ -123,12 +123,15 @@ namespace UnityEngine
 			return o;
 		}
 
+		// The children and the parent are reached through the transform, so before it goes. An
+		// object already destroyed (as a child, or twice) is left alone, as in the engine.
 		internal override void OnDestroyed()
 		{
+			if (destroyed) return;
 			base.OnDestroyed();
-			foreach (Component c in components) c.OnDestroyed();
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.OnDestroyed();
 			transform.parent = null;
+			foreach (Component c in components) c.OnDestroyed();
 		}
 	}
 
