@@ -126,9 +126,9 @@ namespace UnityEngine
 		internal override void OnDestroyed()
 		{
 			base.OnDestroyed();
-			foreach (Component c in components) c.OnDestroyed();
 			foreach (Transform child in transform.children.ToArray()) child.gameObject.OnDestroyed();
 			transform.parent = null;
+			foreach (Component c in components) c.OnDestroyed();
 		}
 	}
 
