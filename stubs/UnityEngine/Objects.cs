@@ -123,12 +123,16 @@ namespace UnityEngine
 			return o;
 		}
 
+		// As in the engine, destroying it again does nothing. The transform is taken first: once
+		// its component is destroyed, transform finds none.
 		internal override void OnDestroyed()
 		{
+			if (destroyed) return;
+			Transform t = transform;
 			base.OnDestroyed();
 			foreach (Component c in components) c.OnDestroyed();
-			foreach (Transform child in transform.children.ToArray()) child.gameObject.OnDestroyed();
-			transform.parent = null;
+			foreach (Transform child in t.children.ToArray()) child.gameObject.OnDestroyed();
+			t.parent = null;
 		}
 	}
 
