@@ -125,10 +125,15 @@ namespace UnityEngine
 
 		internal override void OnDestroyed()
 		{
+			// Destroying an object again does nothing, as in the engine (a child goes with its
+			// parent and may be destroyed on its own too).
+			if (destroyed) return;
+			// Taken first: once its components are destroyed, transform finds none.
+			Transform t = transform;
 			base.OnDestroyed();
 			foreach (Component c in components) c.OnDestroyed();
-			foreach (Transform child in transform.children.ToArray()) child.gameObject.OnDestroyed();
-			transform.parent = null;
+			foreach (Transform child in t.children.ToArray()) child.gameObject.OnDestroyed();
+			t.parent = null;
 		}
 	}
 
