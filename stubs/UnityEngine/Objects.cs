@@ -125,10 +125,12 @@ namespace UnityEngine
 
 		internal override void OnDestroyed()
 		{
+			if (destroyed) return;
+			Transform t = transform;
 			base.OnDestroyed();
 			foreach (Component c in components) c.OnDestroyed();
-			foreach (Transform child in transform.children.ToArray()) child.gameObject.OnDestroyed();
-			transform.parent = null;
+			foreach (Transform child in t.children.ToArray()) child.gameObject.OnDestroyed();
+			t.parent = null;
 		}
 	}
 
