@@ -91,6 +91,31 @@ public class LandTests
 		Play.NoExceptions();
 	}
 
+	// Growth is by chance each tick, so every free tile of the loaded chunks gets a crop or a
+	// sapling, and half a minute of play must grow some of each.
+	[Fact]
+	public void CropsAndSaplingsGrow()
+	{
+		if (Child.Fork(this)) return;
+		Play.NewGame();
+		Tile here = Here();
+		var planted = new System.Collections.Generic.List<Block>();
+		for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++) {
+			foreach (Chunk c in Game.activeWorld.loadedChunks[i]) {
+				for (int x = 0; x < Chunk.DIMENSION; x++) {
+					for (int y = 0; y < Chunk.DIMENSION; y++) {
+						Tile t = c.getTile(x, y);
+						if (t != here && t.Block == null) planted.Add(Put(t, planted.Count % 2 == 0 ? Block.Type.wheat : Block.Type.tree_oak_baby));
+					}
+				}
+			}
+		}
+		Play.Do("wait 1800");
+		Assert.Contains(planted, b => b.BlockType == Block.Type.wheat && (b.Data & 7) > 0);
+		Assert.Contains(planted, b => b.BlockType == Block.Type.tree_oak);
+		Play.NoExceptions();
+	}
+
 	[Fact]
 	public void MakingFire()
 	{
