@@ -174,10 +174,10 @@ public class CookingUtility
 					// than refilled.
 					// The product slot is refilled with the first product of the new target's
 					// recipe; a recipe with no products leaves it as it is.
-					if(b.container[Block.COOKING_PRODUCT].ItemType != Item.Type.ash
-						&& getRecipe(b.container[Block.COOKING_TARGET]).products.Length > 0)
+					Item[] refill = getRecipe(b.container[Block.COOKING_TARGET]).products;
+					if(b.container[Block.COOKING_PRODUCT].ItemType != Item.Type.ash && refill.Length > 0)
 					{
-						b.container[Block.COOKING_PRODUCT] = new Item(getRecipe(b.container[Block.COOKING_TARGET]).products[0]);
+						b.container[Block.COOKING_PRODUCT] = new Item(refill[0]);
 					}
                     b.Data = (b.Data & 4194303); //clear progress
 				}

@@ -397,15 +397,7 @@ public class Game : MonoBehaviour {
                     activeWorld.prepareUnload();
 
                     // Save the game.
-                    for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++) {
-                        foreach (Chunk chunk in activeWorld.loadedChunks[i]) {
-
-                            List<Chunk> rc = new List<Chunk>();
-                            rc.Add(chunk);
-
-                            WorldIO.saveChunks(rc);
-                        }
-                    }
+                    saveLoadedChunks();
 
                     activeWorld.unload();
 
@@ -604,7 +596,8 @@ public class Game : MonoBehaviour {
     }
 
     /// <summary>
-    /// Writes the active world's loaded chunks to their region files, as the world is left. The
+    /// Writes the active world's loaded chunks to their region files, as the world is left (on
+    /// death or through a cave). The
     /// unloading thread's lock keeps the two from writing a region file at once.
     /// </summary>
     private void saveLoadedChunks() {

@@ -24,7 +24,6 @@ namespace UnityEngine
 		public static TextWriter Output = Console.Out;
 		public static int Exceptions { get; private set; }
 		public static bool HasQuit { get; private set; }
-		public static int FrameCount { get; private set; }
 		// The texts that the last OnGUI drew, in order.
 		public static IList<string> GuiTexts { get; private set; } = new List<string>();
 
@@ -47,14 +46,13 @@ namespace UnityEngine
 			firstFrame = false;
 
 			StartPending();
-			float dt = Time.deltaTime;
 			while (fixedTime + FixedStep <= Time.time) {
 				fixedTime += FixedStep;
 				Time.deltaTime = FixedStep;
 				Send("FixedUpdate", true);
 				StartPending();
 			}
-			Time.deltaTime = dt;
+			Time.deltaTime = step;
 			Send("Update", true);
 			drawing = new List<string>();
 			Send("OnGUI", true);
@@ -64,7 +62,6 @@ namespace UnityEngine
 			foreach (Object o in pendingDestroys.ToArray()) o.OnDestroyed();
 			pendingDestroys.Clear();
 			behaviours.RemoveAll(b => b.destroyed);
-			FrameCount++;
 
 			if (quitRequested) {
 				Send("OnApplicationQuit", false);
