@@ -190,7 +190,7 @@ public class Block
 					new Loot.Single(new Item(Item.Type.wooden_branch_straight_thin), 	Item.Tool.Ability.Type.wood_hit, 		6),
 					new Loot.Single(new Item(Item.Type.wooden_branch_thick), 			Item.Tool.Ability.Type.wood_hit, 		5),
 					new Loot.Single(new Item(Item.Type.wooden_club),		 			Item.Tool.Ability.Type.wood_hit, 		5),
-					new Loot.Single(new Item(Item.Type.acorn, 4),						Item.Tool.Ability.Type.wood_hit, 		9)
+					new Loot.Single(new Item(Item.Type.pine_cone, 4),						Item.Tool.Ability.Type.wood_hit, 		9)
 				},2,3
 			);
 		}

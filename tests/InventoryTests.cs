@@ -239,6 +239,14 @@ public class InventoryTests
 		Assert.Equal(1, Units(Item.Type.wooden_atlatl_antler_light_spear));
 		Assert.Equal(0, Units(Item.Type.wooden_atlatl));
 
+		// A bone spear head on a short shaft makes a bone spear, not an antler one.
+		Give(Item.Type.bone_spear_head, 1, 0, 1);
+		Give(Item.Type.wooden_shaft_short, 1, 1, 1);
+		Recipe.getRecipe(At(0, 1), At(1, 1)).chance = 1;
+		Use(0, 1, 1, 1);
+		Play.Do("wait 150");
+		Assert.Equal(1, Units(Item.Type.bone_light_spear));
+
 		// Several products: the grid opens, Action goes back, Attack picks one. The recipe's
 		// chance is set so that the first try succeeds and the second fails.
 		Give(Item.Type.stone_base, 1, 0, 2);

@@ -88,6 +88,13 @@ public class LandTests
 		P.Tool = new Item(Item.Type.debug_tool);
 		Play.Do("Action", "wait 30");
 		Assert.NotNull(Ground(Item.Type.sand));
+
+		// A pine drops pine cones (a felled one turns into a trunk, so a new pine is put back).
+		for (int i = 0; i < 20 && Ground(Item.Type.pine_cone) == null; i++) {
+			if (Ahead().Block == null || Ahead().Block.BlockType != Block.Type.tree_pine) Put(Ahead(), Block.Type.tree_pine);
+			Play.Do("Attack", "wait 30");
+		}
+		Assert.NotNull(Ground(Item.Type.pine_cone));
 		Play.NoExceptions();
 	}
 
