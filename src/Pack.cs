@@ -1175,7 +1175,7 @@ public class Pack
 			return null;
 		}
 
-		chunk.world.packs.Add(p);
+		lock(chunk.world.packs) chunk.world.packs.Add(p);
 			
 		return p;
 	

@@ -157,7 +157,7 @@ public class World
 				p.state = Pack.State.idle;
 				mob.pack = p;
 				p.mobs.Add(mob);
-				this.packs.Add(p);
+				lock(this.packs) this.packs.Add(p);
 				removeMobs.Add(mob);
 				Debug.Log("loneMob created a new pack! size: " + p.mobs.Count);
 			}
@@ -189,12 +189,12 @@ public class World
 		
 		if(removeSubPacks.Count > 0) {
 			foreach(Pack p in removeSubPacks) {
-				this.packs.Remove(p);
+				lock(this.packs) this.packs.Remove(p);
 			}
 		}
 		
 		if(removePack != null)
-			this.packs.Remove (removePack);
+			lock(this.packs) this.packs.Remove (removePack);
 			
 	}
 	
@@ -254,7 +254,7 @@ public class World
 		foreach(Pack p in packs) {
 			p.unload();
 		}
-		packs.Clear();
+		lock(packs) packs.Clear();
 		
 		foreach(NPC lm in loneMobs) {
 			lm.unload();

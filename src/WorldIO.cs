@@ -466,7 +466,7 @@ public class WorldIO {
                 
                 // Packs are registered on the world, not on the chunk. writeChunk later finds them
                 // again by comparing p.chunk.
-                c.world.packs.Add(p);
+                lock (c.world.packs) c.world.packs.Add(p);
             }
         }
 
@@ -703,11 +703,14 @@ public class WorldIO {
         bool any = false;
         writeLines[3] = string.Empty;
         // All packs of the world are scanned. A pack is saved with the chunk it currently points
-        // to, so it is written in exactly one slot.
-        foreach (Pack p in c.world.packs) {
-            if (p.chunk.equals(c)) {
-                writeLines[3] += writePack(p);
-                any = true;
+        // to, so it is written in exactly one slot. The unloading thread runs this too, so the
+        // scan holds the list's lock, which the main thread takes to add, remove or clear packs.
+        lock (c.world.packs) {
+            foreach (Pack p in c.world.packs) {
+                if (p.chunk.equals(c)) {
+                    writeLines[3] += writePack(p);
+                    any = true;
+                }
             }
         }
         if (!any) {
