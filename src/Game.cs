@@ -561,8 +561,9 @@ public class Game : MonoBehaviour {
 
         loadChunksAroundPlayer();
 
-        Tile anySpawnTile = null;
-        for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++) {
+        // The spawn is looked for in the chunk of most time first, then in the other loaded chunks.
+        Tile anySpawnTile = activeWorld.findNearestSpawn(activeWorld.getChunk(respawnPoint.x, respawnPoint.y), 5);
+        for (int i = 0; i < World.LOADED_CHUNKS_SIZE && anySpawnTile == null; i++) {
             foreach (Chunk chunk in activeWorld.loadedChunks[i]) {
                 anySpawnTile = activeWorld.findNearestSpawn(chunk, 5);
 
@@ -815,14 +816,14 @@ public class Game : MonoBehaviour {
                 if (UI.namingPosition.x + 1 < UI.namingGridX) {
                     UI.namingPosition.x += 1;
                 } else if (UI.namingPosition.x == UI.namingGridX - 1) {
-                    UI.namingPosition = UI.NEW_CHARACTER_BUTTON;
+                    UI.namingPosition = new Point(UI.NEW_CHARACTER_BUTTON);
                 }
             } else if (Input.GetButtonDown("Attack")) {
 
                 this.audio.clip = SoundUtility.menu_select;
                 this.audio.PlayOneShot(this.audio.clip);
 
-                if (UI.namingPosition == UI.NEW_CHARACTER_BUTTON) {
+                if (UI.namingPosition.equals(UI.NEW_CHARACTER_BUTTON)) {
                     respawn(UI.currentName);
                 } else {
                     Character hovering = UI.getOnCharacter();
@@ -1723,7 +1724,7 @@ public class Game : MonoBehaviour {
                     if (UI.namingPosition.x + 1 < UI.namingGridX) {
                         UI.namingPosition.x += 1;
                     } else if (UI.namingPosition.x == UI.namingGridX - 1 && gameState == State.naming) {
-                        UI.namingPosition = UI.NEW_CHARACTER_BUTTON;
+                        UI.namingPosition = new Point(UI.NEW_CHARACTER_BUTTON);
                     }
 
                     this.audio.clip = SoundUtility.menu_selector;
@@ -1732,7 +1733,7 @@ public class Game : MonoBehaviour {
                     if (gameState == State.naming) {
                         // Making a new glyph needs knowledge strictly above CHARACTER_MIN_COST.
                         // The knowledge is only charged when the glyph is confirmed.
-                        if (UI.namingPosition == UI.NEW_CHARACTER_BUTTON && Player.knowledge > Language.CHARACTER_MIN_COST) {
+                        if (UI.namingPosition.equals(UI.NEW_CHARACTER_BUTTON) && Player.knowledge > Language.CHARACTER_MIN_COST) {
                             UI.currentCharacter = new Character(Language.CHARACTER_MIN_DIMENSION, Language.CHARACTER_MIN_DIMENSION);
                             UI.originalCharacter = null;
 
@@ -1936,15 +1937,15 @@ public class Game : MonoBehaviour {
                     // Up from the top row of the glyph grid enters the height buttons. Down from
                     // the lower button comes back to the grid at the middle column.
                     if (UI.characterPosition.y == 0) {
-                        UI.characterPosition = UI.CHAR_BUTTON_UD;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_UD);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_UD)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_UU;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_UU);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_DU)) {
                         UI.characterPosition = new Point(UI.currentCharacter.w / 2, UI.currentCharacter.h - 1);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_DD)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_DU;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_DU);
                     } else if (UI.characterPosition.equals(UI.CHARACTER_OK)) {
-                        UI.characterPosition = UI.CHARACTER_CANCEL;
+                        UI.characterPosition = new Point(UI.CHARACTER_CANCEL);
                     } else if (UI.characterPosition.y - 1 >= 0) {
                         UI.characterPosition.y -= 1;
                     }
@@ -1956,15 +1957,15 @@ public class Game : MonoBehaviour {
                     this.audio.PlayOneShot(this.audio.clip);
                 } else if (Input.GetButtonDown("Menu_down")) {
                     if (UI.characterPosition.y == UI.currentCharacter.h - 1) {
-                        UI.characterPosition = UI.CHAR_BUTTON_DU;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_DU);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_DU)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_DD;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_DD);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_UU)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_UD;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_UD);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_UD)) {
                         UI.characterPosition = new Point(UI.currentCharacter.w / 2, 0);
                     } else if (UI.characterPosition.equals(UI.CHARACTER_CANCEL)) {
-                        UI.characterPosition = UI.CHARACTER_OK;
+                        UI.characterPosition = new Point(UI.CHARACTER_OK);
                     } else if (UI.characterPosition.y + 1 < UI.currentCharacter.h ) {
                         UI.characterPosition.y += 1;
                     }
@@ -1978,13 +1979,13 @@ public class Game : MonoBehaviour {
                     // Left from column 0 enters the width buttons. Right from the inner left
                     // button returns to the grid at the middle row.
                     if (UI.characterPosition.x == 0) {
-                        UI.characterPosition = UI.CHAR_BUTTON_LR;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_LR);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_LR)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_LL;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_LL);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_RL)) {
                         UI.characterPosition = new Point(UI.currentCharacter.w - 1, UI.currentCharacter.h / 2);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_RR)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_RL;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_RL);
                     } else if (UI.characterPosition.equals(UI.CHARACTER_CANCEL)) {
                         UI.characterPosition = new Point(UI.currentCharacter.w - 1, 0);
                     } else if (UI.characterPosition.equals(UI.CHARACTER_OK)) {
@@ -2000,15 +2001,15 @@ public class Game : MonoBehaviour {
                     UI.updateLanguageButtons();
                 } else if (Input.GetButtonDown("Menu_right")) {
                     if (UI.characterPosition.x == UI.currentCharacter.w - 1) {
-                        UI.characterPosition = UI.CHAR_BUTTON_RL;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_RL);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_RL)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_RR;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_RR);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_LL)) {
-                        UI.characterPosition = UI.CHAR_BUTTON_LR;
+                        UI.characterPosition = new Point(UI.CHAR_BUTTON_LR);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_LR)) {
                         UI.characterPosition = new Point(0, UI.currentCharacter.h / 2);
                     } else if (UI.characterPosition.equals(UI.CHAR_BUTTON_RR)) {
-                        UI.characterPosition = UI.CHARACTER_CANCEL;
+                        UI.characterPosition = new Point(UI.CHARACTER_CANCEL);
                     } else if (UI.characterPosition.x + 1 < UI.currentCharacter.w) {
                         UI.characterPosition.x += 1;
                     }

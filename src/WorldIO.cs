@@ -571,12 +571,11 @@ public class WorldIO {
 
             // A new file must contain every slot, or the fixed line offsets would not hold. Slots
             // with no chunk get a header followed by five "-1" lines, which loadSingleChunk reads
-            // as empty. Their headers carry c1's playerTime.
+            // as empty. Each header carries the playerTime of its slot's chunk, and an empty slot 0.
             if (!File.Exists(path)) {
                 StreamWriter w = File.CreateText(path);
                 for (int h=0;h<Chunk.REGION_DIMENSION;h++) {
                     for (int ww=0;ww<Chunk.REGION_DIMENSION;ww++) {
-                        w.WriteLine(ww + "_" + h + "_" + c1.playerTime);
                         if (c1.getRegionW() != ww || c1.getRegionH() != h) {
                             bool found = false;
                             foreach (Chunk c2 in others) {
@@ -585,8 +584,9 @@ public class WorldIO {
                                     c2.getRegionH() == h) 
                                 {   
                                     // writeChunk returns the five body lines; the header is
-                                    // written separately above.
+                                    // written separately, before them.
                                     string[] lines = writeChunk(c2);
+                                    w.WriteLine(ww + "_" + h + "_" + c2.playerTime);
                                     for (int l=0;l<LINES_PER_CHUNK-1;l++) {
                                         w.WriteLine(lines[l]);
                                     }
@@ -594,6 +594,7 @@ public class WorldIO {
                                 }
                             }
                             if (!found) {
+                                w.WriteLine(ww + "_" + h + "_0");
                                 for (int l=0;l<LINES_PER_CHUNK-1;l++) {
                                     w.WriteLine(EMPTY_ELEMENT);
                                 }
@@ -601,6 +602,7 @@ public class WorldIO {
                         }
                         else {
                             string[] lines = writeChunk(c1);
+                            w.WriteLine(ww + "_" + h + "_" + c1.playerTime);
                             for (int l=0;l<LINES_PER_CHUNK-1;l++) {
                                 w.WriteLine(lines[l]);
                             }

@@ -93,11 +93,15 @@ public class LifeTests
 		Play.Do("Attack", "Attack", "Menu_right", "Attack", "Attack", "Action");
 		Assert.Equal(Game.State.new_player_name, Game.gameState);
 		for (int i = 1; i < UI.namingGridX; i++) Play.Do("Menu_right");
+		// Off the OK button and down onto letter 1's cell: the button stays where it was.
+		Play.Do("Menu_right", "Menu_down", "Attack");
+		Assert.True(UI.NEW_CHARACTER_BUTTON.equals(new Point(-1, -1)));
+		for (int i = 0; i < UI.namingGridX; i++) Play.Do("Menu_right");
 		Play.Do("Attack");
 		Assert.Equal(Game.State.ingame, Game.gameState);
 
 		var letters = Language.characters;
-		Assert.Equal(new[] { letters[0], letters[1] }, Game.player.name);
+		Assert.Equal(new[] { letters[0], letters[1], letters[0] }, Game.player.name);
 		Assert.Equal(id + 1, Game.player.id);
 		Assert.Same(Game.player.name, Language.playerNames[Game.player.id]);
 		Play.NoExceptions();
@@ -139,6 +143,29 @@ public class LifeTests
 		AssertNear(Game.player.Position);
 		Play.Do("wait 120");
 		Assert.False(Game.player.dead());
+		Play.NoExceptions();
+	}
+
+	// A chunk saved into a new region file after another chunk of the same batch keeps its own
+	// time (each slot had the first chunk's), and the next player appears in it, not in the first
+	// loaded chunk with a free tile.
+	[Fact]
+	public void NextPlayerAppearsInTheChunkOfMostTime()
+	{
+		if (Child.Fork(this)) return;
+		Play.NewGame();
+		var regions = new System.Collections.Generic.HashSet<string>();
+		Chunk most = null;
+		for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++)
+			foreach (Chunk c in Game.activeWorld.loadedChunks[i])
+				if (!regions.Add(c.getRegionX() + "_" + c.getRegionY()) && most == null) most = c;
+		Assert.Empty(Directory.GetFiles(Save + "overworld"));
+		most.playerTime = 1000;
+		Game.player.Health = 0;
+		DieToDeathScreen();
+		Play.Do("Attack", "Attack");
+		Point chunk = World.getChunkCoordinateAt(Game.player.Position);
+		Assert.Equal(most.X + "," + most.Y, chunk.x + "," + chunk.y);
 		Play.NoExceptions();
 	}
 
