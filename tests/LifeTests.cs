@@ -158,7 +158,7 @@ public class LifeTests
 		Chunk most = null;
 		for (int i = 0; i < World.LOADED_CHUNKS_SIZE; i++)
 			foreach (Chunk c in Game.activeWorld.loadedChunks[i])
-				if (!regions.Add(c.getRegionX() + "_" + c.getRegionY()) && most == null) most = c;
+				if (!regions.Add(WorldIO.regionName(c)) && most == null) most = c;
 		Assert.Empty(Directory.GetFiles(Save + "overworld"));
 		most.playerTime = 1000;
 		Game.player.Health = 0;
