@@ -865,13 +865,12 @@ public class Block
 		
 		else if(this.BlockType == Block.Type.chest)
 		{
-			// Ages chest items the same way as the cooking slot. An item whose life reaches 0
-			// becomes its decayed type, or the slot is emptied if it decays to nothing.
+			// Chest items were aged at the top. An item whose life reaches 0 becomes its
+			// decayed type, or the slot is emptied if it decays to nothing.
 			for(int i = 0; i < Block.CONTAINER_WIDTH * Block.CHEST_HEIGHT; i++)
 			{
 				if(this.container[i] != null)
 				{
-					this.container[i].fixedUpdate();
 					if(this.container[i].life == 0)
 					{
 						this.container[i].ItemType = Item.getDecayedItem(this.container[i].ItemType);

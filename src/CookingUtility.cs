@@ -210,8 +210,8 @@ public class CookingUtility
 	}
 	
 	/// <summary>
-	/// Higher fire shortens cooking: level 1 doubles the length, 3 keeps it, 5 halves it; 100
-	/// becomes 200, 100, 50.
+	/// Higher fire shortens cooking: level 1 doubles the length, 3 keeps it, 5 halves it (as
+	/// does a furnace's 6, its stored 5); 100 becomes 200, 100, 50.
 	/// </summary>
 	public static int getEffectiveLength(int baseLength, Block b)
 	{
@@ -237,7 +237,7 @@ public class CookingUtility
 		{
 			return (int)(0.75*baseLength);
 		}
-		if(fireLevel == 5)
+		if(fireLevel >= 5)
 		{
 			return (int)(0.5*baseLength);
 		}

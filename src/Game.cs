@@ -1152,7 +1152,7 @@ public class Game : MonoBehaviour {
                     } else if (UI.inventoryPosition.equals(UI.EQUIP_HEAD)) {
                         /* Player TRIES to place head armour in this slot. */
                         Item inventItem = player.getInventoryItem(UI.inventoryPositionSelected);
-                        if (inventItem.armour != null && inventItem.armour.type == Item.Armour.Type.head) {
+                        if (inventItem != null && inventItem.armour != null && inventItem.armour.type == Item.Armour.Type.head) {
                             if (player.Head == null) {
                                 player.Head = inventItem;
                                 player.setInventoryItem(null, UI.inventoryPositionSelected);
@@ -1175,7 +1175,7 @@ public class Game : MonoBehaviour {
                     } else if (UI.inventoryPosition.equals(UI.EQUIP_BODY)) {
                         /* Player TRIES to place body armour in this slot. */
                         Item inventItem = player.getInventoryItem(UI.inventoryPositionSelected);
-                        if (inventItem.armour != null && inventItem.armour.type == Item.Armour.Type.body) {
+                        if (inventItem != null && inventItem.armour != null && inventItem.armour.type == Item.Armour.Type.body) {
                             if (player.Body == null) {
                                 player.Body = inventItem;
                                 player.setInventoryItem(null, UI.inventoryPositionSelected);

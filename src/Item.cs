@@ -1735,6 +1735,7 @@ public static readonly int EMPTY_TOOL_RANGE = 8;
 		textures.Add(Item.Type.copper_knife ,					(Texture2D) Resources.Load ("copper_knife"));
 		textures.Add(Item.Type.copper_shovel_head ,				(Texture2D) Resources.Load ("copper_shovel_head"));
 		textures.Add(Item.Type.copper_hammer_head , 			(Texture2D) Resources.Load ("copper_hammer_head"));
+		textures.Add(Item.Type.copper_flakes ,					(Texture2D) Resources.Load ("copper_flakes"));
 		textures.Add(Item.Type.copper_axe ,						(Texture2D) Resources.Load ("copper_axe"));
 		textures.Add(Item.Type.copper_arrow ,					(Texture2D) Resources.Load ("copper_arrow"));
 		textures.Add(Item.Type.copper_spear_heavy ,				(Texture2D) Resources.Load ("copper_spear_heavy"));

@@ -186,7 +186,7 @@ public class Pack
 			}
 		} else if (getStance(type) == Pack.Stance.fearful) {
 			foreach (Pack p in world.packs) {
-				if (p.mobs.Count == 0) {
+				if (p == this || p.mobs.Count == 0) {
 					continue;
 				}
 				

@@ -153,9 +153,7 @@ public class SpritePack
         textures.Add(Type.copper_shafted, textureDic);
 
         textureDic = new Dictionary<Mob.Frame, Texture2D>();
-        // This type is loaded from files whose prefix is exactly as written, so the asset names
-        // must match this spelling.
-        loadSingleType(textureDic, Type.bronze_shafted, "bronze_shaftedd_");
+        loadSingleType(textureDic, Type.bronze_shafted, "bronze_shafted_");
         textures.Add(Type.bronze_shafted, textureDic);
 
         textureDic = new Dictionary<Mob.Frame, Texture2D>();

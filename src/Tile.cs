@@ -194,6 +194,12 @@ public class Tile
             this.loot = Loot.UNBREAKABLE;
             this.Collides = true;
         }
+        else if (tileType == Type.fog)
+        {
+            // Fog has two whole pictures, not the 16 borders that autoTile picks from.
+            this.loot = Loot.UNBREAKABLE;
+            this.autoTiles = false;
+        }
         else
         {
             this.loot = Loot.UNBREAKABLE;

@@ -76,9 +76,9 @@ public class World
 			return;
 		player.update();
 		
-		Projectile toRemove = null;
-		// Projectiles cannot be removed from the list inside this foreach. Only the last one
-		// flagged here is removed after the loop, and the others remain for later calls.
+		List<Projectile> toRemove = new List<Projectile>();
+		// Projectiles cannot be removed from the list inside this foreach, so the ones flagged
+		// here are removed after the loop.
 		foreach(Projectile p in projectiles) {
 			object obj;
 			
@@ -99,7 +99,7 @@ public class World
 							t.chunk.Items.Add(new Item(p.type, t.chunk, -p.Position.x, p.Position.z));
 					}
 				}
-				toRemove=p;
+				toRemove.Add(p);
 				// Skips the life check so a projectile that hit something drops at most the items
 				// handled above.
 				continue;
@@ -114,13 +114,13 @@ public class World
 					sound.renderer.enabled = false;
 					sound.AddComponent("SoundEffect");
 				}
-				toRemove = p;
+				toRemove.Add(p);
 			}
 		}
 		
-		if(toRemove != null) {
-			toRemove.destroy();
-			projectiles.Remove(toRemove);
+		foreach(Projectile p in toRemove) {
+			p.destroy();
+			projectiles.Remove(p);
 		}
 		
 		for(int i=0; i < LOADED_CHUNKS_SIZE; i++) {

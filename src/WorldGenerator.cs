@@ -400,6 +400,7 @@ public static class WorldGenerator
                 // boulder can stay on an ore tile.
                 t = new Tile(c, i1, i2, Tile.Type.stone);
 
+                currentSeed = mainSeed;
                 float val4 = perlinNoise((blockOffsetX + x * Chunk.DIMENSION) * 0.5f, (blockOffsetY + y * Chunk.DIMENSION) * 0.5f, 0.7f);
                 if (val4 < 0.1f)
                 {

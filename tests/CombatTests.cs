@@ -79,6 +79,13 @@ public class CombatTests
 		Assert.Equal(14, wolf.Health);
 		Assert.Equal(Pack.State.hunting, wolf.pack.state);
 		Assert.Contains(p, wolf.pack.attackTarget);
+
+		// A fearful pack with nobody near has nothing to flee, not even itself.
+		Game.activeWorld.packs.Clear();
+		wolf.destroy();
+		Rabbit rabbit = Put(new Rabbit(0, Ahead(200).z), Pack.Type.rabbit);
+		Play.Do("wait 30");
+		Assert.Empty(rabbit.pack.attackTarget);
 		Play.NoExceptions();
 	}
 
@@ -179,6 +186,18 @@ public class CombatTests
 		Play.Do("Action", "wait 100");
 		Assert.Empty(Game.activeWorld.projectiles);
 		Assert.Equal(25, deer.Health);
+
+		// Two that come down in the same frame both fall.
+		Game.activeWorld.packs.Clear();
+		deer.destroy();
+		p.Tool = new Item(Item.Type.stone_spear_light);
+		Play.Do("Action", "wait 30");
+		p.Tool = new Item(Item.Type.stone_spear_light);
+		Play.Do("Action");
+		foreach (Projectile s in Game.activeWorld.projectiles) s.life = 0;
+		Play.Do("wait 1");
+		Assert.Empty(Game.activeWorld.projectiles);
+		Assert.Equal(3, OnGround(Item.Type.stone_spear_light));
 		Play.NoExceptions();
 	}
 

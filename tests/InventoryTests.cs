@@ -165,6 +165,11 @@ public class InventoryTests
 		Assert.Equal(errors + 1, Play.Count("sound: menu_error"));
 		Assert.Equal(Item.Type.bronze_helm, p.Head.ItemType);
 		Assert.Equal(Item.Type.wooden_club, At(1, 0).ItemType);
+
+		// A bronze tool in hand is drawn.
+		p.Tool = new Item(Item.Type.bronze_axe);
+		Play.Do("wait 2");
+		Assert.NotNull(p.toolObject.renderer.material.mainTexture);
 		Play.NoExceptions();
 	}
 
@@ -192,6 +197,11 @@ public class InventoryTests
 		Assert.Null(At(0, 0));
 		Assert.Equal(2, OnGround(Item.Type.berry));
 		Assert.Equal(2, Play.Count("sound: drop"));
+
+		// Copper flakes have a picture to be drawn with, held and dropped.
+		Give(Item.Type.copper_flakes, 1, 0, 0);
+		Play.Do("Pickup");
+		Assert.Equal(1, OnGround(Item.Type.copper_flakes));
 		Play.NoExceptions();
 	}
 
@@ -246,6 +256,21 @@ public class InventoryTests
 		Use(0, 1, 1, 1);
 		Play.Do("wait 150");
 		Assert.Equal(1, Units(Item.Type.bone_light_spear));
+
+		// A knife cuts a short shaft into two arrow bases; a copper head on a long shaft makes a
+		// copper spear.
+		Give(Item.Type.copper_knife, 1, 0, 3);
+		Give(Item.Type.wooden_shaft_short, 1, 1, 3);
+		Give(Item.Type.copper_heavy_spear_head, 1, 2, 3);
+		Give(Item.Type.wooden_shaft_long, 1, 3, 3);
+		Recipe.getRecipe(At(0, 3), At(1, 3)).chance = 1;
+		Recipe.getRecipe(At(2, 3), At(3, 3)).chance = 1;
+		Use(0, 3, 1, 3);
+		Play.Do("wait 150");
+		Use(2, 3, 3, 3);
+		Play.Do("wait 150");
+		Assert.Equal(2, Units(Item.Type.wooden_arrow_base));
+		Assert.Equal(1, Units(Item.Type.copper_spear_heavy));
 
 		// Several products: the grid opens, Action goes back, Attack picks one. The recipe's
 		// chance is set so that the first try succeeds and the second fails.

@@ -220,6 +220,10 @@ public class LandTests
 		Play.Do("Attack", "Menu_right", "Attack", "Pickup");
 		Assert.Equal(3, Slot(0, 0).Stack);
 		Assert.Equal(4, CookingUtility.getRecipe(new Item(Item.Type.ore_copper)).products[1].Stack);
+
+		// At its highest stored level, 5, counted as 6, it smelts at the highest speed.
+		furnace.Data = 5;
+		Assert.Equal(50, CookingUtility.getEffectiveLength(100, furnace));
 		Play.NoExceptions();
 	}
 
@@ -231,6 +235,8 @@ public class LandTests
 		Block chest = Put(Ahead(), Block.Type.chest);
 		chest.container[5] = new Item(Item.Type.flax);
 		chest.container[0] = new Item(Item.Type.wooden_chest);
+		chest.container[8] = new Item(Item.Type.berry);
+		Give(Item.Type.berry, 3, 6);
 		Step();
 		Give(Item.Type.wooden_chest, 3, 7);
 		Give(Item.Type.wooden_chest, 2, 7);
@@ -253,7 +259,16 @@ public class LandTests
 		Assert.Equal(Item.Type.wooden_chest, chest.container[0].ItemType);
 		Assert.Null(Slot(0, 0));
 		Assert.Equal(UI.Sprite.hint_weight, UI.ActiveHint);
+
+		// Nor is it armour: Attack on the body and the head slot is refused.
+		int errors = Play.Count("sound: menu_error");
+		Play.Do("Menu_up", "Menu_right", "Attack", "Menu_up", "Attack");
+		Assert.Equal(errors + 2, Play.Count("sound: menu_error"));
 		Play.Do("Inventory");
+
+		// A berry in the chest ages as one carried does.
+		Assert.True(Slot(3, 6).life < new Item(Item.Type.berry).life);
+		Assert.Equal(Slot(3, 6).life, chest.container[8].life);
 		Assert.Equal(Game.State.ingame, Game.gameState);
 
 		// Broken, it drops what it holds.
@@ -273,6 +288,14 @@ public class LandTests
 		Play.Do("Action", "wait 30");
 		Assert.Same(Game.underworld, Game.activeWorld);
 		Assert.Contains(Tile.Type.stone, Game.activeWorld.getTileAdjacents(Here()).Select(t => t.TileType));
+
+		// Each chunk comes out the same whatever was made before it: here, in the other order.
+		var chunks = Enumerable.Range(0, World.LOADED_CHUNKS_SIZE).SelectMany(i => Game.activeWorld.loadedChunks[i]).Reverse();
+		foreach (Chunk c in chunks.ToList()) {
+			Chunk again = WorldGenerator.generateUnderworldChunk(Game.underworld, c.X, c.Y);
+			for (int x = 0; x < Chunk.DIMENSION; x++)
+				for (int y = 0; y < Chunk.DIMENSION; y++) Assert.Equal(c.getBlock(x, y) == null, again.getBlock(x, y) == null);
+		}
 		SetTile(Here(), Tile.Type.cave_out);
 		Play.Do("wait 30", "Action", "wait 30");
 		Assert.Same(Game.overworld, Game.activeWorld);
