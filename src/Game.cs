@@ -139,6 +139,7 @@ public class Game : MonoBehaviour {
             Debug.Log("SPAWN FAILED. RESTART GAME");
             exitCode = 1;
             Application.Quit();
+            return;
         }
 
         Vector3 spawnPos = anySpawnTile.getWorldPosition();
@@ -1289,8 +1290,8 @@ public class Game : MonoBehaviour {
                         /* SPECIAL CONDITIONS m-h */
                     } else if (gameState == State.cooking && UI.inventoryPositionSelected.equals(UI.FIREPLACE_TARGET)) {
 
-                        if (UI.inventoryPosition.x < 0 && interactingBlock.container[Block.COOKING_TARGET].fuel > 0 &&
-                            interactingBlock.container[Block.COOKING_TARGET] != null) {
+                        if (UI.inventoryPosition.x < 0 && interactingBlock.container[Block.COOKING_TARGET] != null &&
+                            interactingBlock.container[Block.COOKING_TARGET].fuel > 0) {
 
                             // Fuel slot index = FIREPLACE_GRID_LAST.x - x. The last fuel cell maps
                             // to container index 0, and each cell further left adds one.
@@ -2569,7 +2570,7 @@ public class Game : MonoBehaviour {
 
                                 /* Player attack block */
                                 player.playerAttack(t0);
-                                break;
+                                return;
 
                             }
                         }

@@ -544,6 +544,7 @@ public static readonly int EMPTY_TOOL_RANGE = 8;
 		}
 		else if (i.ItemType == Type.copper_shovel_head)
 		{
+			i.Weight = 20;
 			i.tool = new Tool (Tool.Mat.copper , 3 ,EMPTY_TOOL_RANGE + 1 , 40 , new Tool.Ability[]
 			                   {
 				new Tool.Ability ( Tool.Ability.Type.plant_cut 		, 0.30f) ,

@@ -202,7 +202,10 @@ public abstract class Mob : Entity
 	public void prepareUnload() 
 	{
         if(gameObject == null)
+        {
             Debug.Log(getMobType(this));
+            return;
+        }
 		X = gameObject.transform.position.x;
 		// The ground plane is x/z, so the stored Y is the world z coordinate.
 		Y = gameObject.transform.position.z;

@@ -15,7 +15,7 @@ public class NPC : Mob
 
 	public NPC(float X, float Y) : base(X, Y) 
 	{
-		this.aiLastPos = new Vector3(-X, 0F, Y);
+		this.aiLastPos = new Vector3(X, 0F, Y);
 	}
 
     public override int Health

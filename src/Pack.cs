@@ -380,8 +380,8 @@ public class Pack
 				double prob = Utility.MTTH(Game.FIXED_UPDATED_INTERVAL * 20);
 				
 				if (Random.value < prob) {
-					// Random.value * 4 picks one of the four basic directions.
-					m.aiDirection = (byte)(Random.value * 4);
+					// Random.Range(0, 4) picks one of the four basic directions.
+					m.aiDirection = (byte)Random.Range(0, 4);
 					
 					m.aiMoving = true;
 				}
@@ -531,7 +531,7 @@ public class Pack
 			if (attackTarget.Count == 0) {
 				if (!m.aiMoving) {
 					if (Random.value < Utility.MTTH(Game.FIXED_UPDATED_INTERVAL * 4)) {
-						m.aiDirection = (byte)(Random.value * 4);
+						m.aiDirection = (byte)Random.Range(0, 4);
 						
 						m.aiMoving = true;
 					}
@@ -675,7 +675,7 @@ public class Pack
 				double k = Utility.MTTH(Game.FIXED_UPDATED_INTERVAL * 12);
 				
 				if (Random.value < k) {
-					m.aiDirection = (byte)(Random.value * 4);
+					m.aiDirection = (byte)Random.Range(0, 4);
 					
 					m.aiMoving = true;
 				}
@@ -759,6 +759,8 @@ public class Pack
 	public void mobDie (NPC m) {
 		
 		mobs.Remove(m);
+		if (splitMob == m)
+			splitMob = null;
 	
 		if (state == Pack.State.hunting || state == Pack.State.defence) {
 			if (mobs.Count > 1) {
@@ -781,7 +783,7 @@ public class Pack
 				
 			// A corpse keeps its pack after leaving it, so the pack may be empty.
 			if (mobs.Count > 0) {
-				mobs[0].aiDirection = (byte)(Random.value * 4);
+				mobs[0].aiDirection = (byte)Random.Range(0, 4);
 				mobs[0].aiMoving = true;
 			}
 
@@ -997,7 +999,7 @@ public class Pack
 				}
 				
 				m0.pack = p;
-				m0.Direction = (byte)(Random.value * 4);
+				m0.Direction = (byte)Random.Range(0, 4);
 				
 				p.add(m0);
 			}
@@ -1024,7 +1026,7 @@ public class Pack
 				Sheep m0 = new Sheep(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
 				
 				m0.pack = p;
-				m0.Direction = (byte)(Random.value * 4);
+				m0.Direction = (byte)Random.Range(0, 4);
 				
 				p.add(m0);
 			}
@@ -1051,7 +1053,7 @@ public class Pack
 				Wolf m0 = new Wolf(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
 				
 				m0.pack = p;
-				m0.Direction = (byte)(Random.value * 4);
+				m0.Direction = (byte)Random.Range(0, 4);
 				
 				p.add(m0);
 			}
@@ -1078,7 +1080,7 @@ public class Pack
 				Neanderthal m0 = new Neanderthal(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
 				
 				m0.pack = p;
-				m0.Direction = (byte)(Random.value * 4);
+				m0.Direction = (byte)Random.Range(0, 4);
 				
 				p.add(m0);
 			}
@@ -1105,7 +1107,7 @@ public class Pack
 				Flores m0 = new Flores(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
 				
 				m0.pack = p;
-				m0.Direction = (byte)(Random.value * 4);
+				m0.Direction = (byte)Random.Range(0, 4);
 				
 				p.add(m0);
 			}
@@ -1132,7 +1134,7 @@ public class Pack
 				Bear m0 = new Bear(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
 				
 				m0.pack = p;
-				m0.Direction = (byte)(Random.value * 4);
+				m0.Direction = (byte)Random.Range(0, 4);
 				
 				p.add(m0);
 			}
@@ -1159,7 +1161,7 @@ public class Pack
 				Rabbit m0 = new Rabbit(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
 				
 				m0.pack = p;
-				m0.Direction = (byte)(Random.value * 4);
+				m0.Direction = (byte)Random.Range(0, 4);
 				
 				p.add(m0);
 			}

@@ -98,7 +98,7 @@ public class Projectile : Entity
     public static Projectile spawnProjectile(Mob parent, Item launcher, Item ammo, float x, float y, byte direction)
     {
         // The projectile and its game object are created before the ammo and launcher checks, so a
-        // rejected combination still leaves a spawned object behind the null return.
+        // rejected combination destroys it before the null return.
         Projectile projectile = new Projectile(parent, ammo.ItemType, x, y, direction);
 
         Item.Type ammoType = ammo.ItemType;
@@ -200,6 +200,7 @@ public class Projectile : Entity
             // Any other ammo and launcher pair produces no usable projectile; callers must handle
             // null.
             Debug.Log("ERROR PROJECTILE NULL");
+            projectile.destroy();
             return null;
         }
        

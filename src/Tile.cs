@@ -265,7 +265,8 @@ public class Tile
         {
             this.Block.unload();
         }
-        // Block is unloaded before the tile's object is destroyed.
+        // Block is unloaded before the tile's object is destroyed, with its own material.
+        UnityEngine.Object.Destroy(this.gameObject.renderer.material);
         UnityEngine.Object.Destroy(this.gameObject);
     }
     public void spawnGameObject(string name)

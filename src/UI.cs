@@ -1018,7 +1018,8 @@ public class UI : MonoBehaviour
         if (currentCharacter.w == Language.CHARACTER_MAX_DIMENSION) {
             charButtonLL = textures [UI.Sprite.left_arrow_grey];
             charButtonRR = textures [UI.Sprite.right_arrow_grey];
-        } else if (currentCharacter.w == Language.CHARACTER_MIN_DIMENSION || originalCharacter != null) {
+        }
+        if (currentCharacter.w == Language.CHARACTER_MIN_DIMENSION || originalCharacter != null) {
             charButtonRL = textures [UI.Sprite.left_arrow_grey];
             charButtonLR = textures [UI.Sprite.right_arrow_grey];
         }
@@ -1026,7 +1027,8 @@ public class UI : MonoBehaviour
         if (currentCharacter.h == Language.CHARACTER_MAX_DIMENSION) {
             charButtonUU = textures [UI.Sprite.up_arrow_grey];
             charButtonDD = textures [UI.Sprite.down_arrow_grey];
-        } else if (currentCharacter.h == Language.CHARACTER_MIN_DIMENSION || originalCharacter != null) {
+        }
+        if (currentCharacter.h == Language.CHARACTER_MIN_DIMENSION || originalCharacter != null) {
             charButtonDU = textures [UI.Sprite.up_arrow_grey];
             charButtonUD = textures [UI.Sprite.down_arrow_grey];
         }
@@ -1145,7 +1147,7 @@ public class UI : MonoBehaviour
 
         // The largest scroll offset is derived from the character count, the row count and the
         // visible rows.
-        languageMaxScrollY = Language.characters.Count / namingGridY + 1 - namingGridY;
+        languageMaxScrollY = Language.characters.Count / namingGridX + 1 - namingGridY;
     }
 
     // Calculate how much the character being drawn will cost given how much it is different from the original

@@ -104,14 +104,13 @@ public static class Utility {
 	}
 	
 	/// <summary>
-	/// Random.value can reach 1.0, which gives 4, a value outside the four directions. The loop
-	/// only re-rolls while the roll equals d.
+	/// One of the four directions other than d: the loop re-rolls while the roll equals d.
 	/// </summary>
 	public static byte getRandomDirection(byte d) {
-		byte rand = (byte)(Random.value * 4);
+		byte rand = (byte)Random.Range(0, 4);
 		
 		while (rand == d) {
-			rand = (byte)(Random.value * 4);
+			rand = (byte)Random.Range(0, 4);
 		}
 		
 		return rand;
