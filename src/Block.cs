@@ -559,7 +559,7 @@ public class Block
 		else if(this.BlockType == Block.Type.fireplace)
 		{
 			// Shows the static frame for the current fire level, from index 0 to 4.
-			this.gameObject.renderer.material.mainTexture = Block.textures[Block.Type.fireplace][(int)(Data & 7)];
+			this.gameObject.renderer.material.mainTexture = Block.textures[Block.Type.fireplace][Data & 7];
 			if(this.loot.dropsLeft <= 0)
 			{
 				remove = false;
@@ -569,7 +569,7 @@ public class Block
 		
 		else if(this.BlockType == Block.Type.furnace)
 		{
-			this.gameObject.renderer.material.mainTexture = Block.textures[Block.Type.furnace][(int)(Data & 7)];
+			this.gameObject.renderer.material.mainTexture = Block.textures[Block.Type.furnace][Data & 7];
 			if(this.loot.dropsLeft <= 0)
 			{
 				for(int i = 0; i < this.container.Length - 1; i++)
@@ -786,7 +786,7 @@ public class Block
 			{
 				// Growth is skipped while the player overlaps the sapling. The grown bush or tree
 				// collides and would otherwise trap the player. It is tried again on a later tick.
-				Player p = (Player)(this.OnTile.chunk.world.player);
+				Player p = this.OnTile.chunk.world.player;
 				if(p.gameObject.collider.bounds.Intersects(this.gameObject.collider.bounds))
 				{
 					return;
@@ -831,7 +831,7 @@ public class Block
 			// is not inside them.
 			if(Random.value < Utility.MTTH(1500 * Game.FIXED_UPDATED_INTERVAL))
 			{
-				Player p = (Player)(this.OnTile.chunk.world.player);
+				Player p = this.OnTile.chunk.world.player;
 				if(p.gameObject.collider.bounds.Intersects(this.gameObject.collider.bounds))
 				{
 					return;
@@ -849,7 +849,7 @@ public class Block
 		{
 			if(Random.value < Utility.MTTH(1500 * Game.FIXED_UPDATED_INTERVAL))
 			{
-				Player p = (Player)(this.OnTile.chunk.world.player);
+				Player p = this.OnTile.chunk.world.player;
 				if(p.gameObject.collider.bounds.Intersects(this.gameObject.collider.bounds))
 				{
 					return;

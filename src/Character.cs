@@ -62,8 +62,7 @@ public class Character {
 		if (c == null) {
 			return null;
 		}
-		Texture2D t = Language.charBase as Texture2D;
-		t = (Texture2D)UnityEngine.Object.Instantiate(t);
+		Texture2D t = (Texture2D)UnityEngine.Object.Instantiate(Language.charBase);
 		t.Resize(c.w, c.h, TextureFormat.ARGB32, false);
 		for (int i = 0; i < c.w; i++) {
 			for (int j = 0; j < c.h; j++) {

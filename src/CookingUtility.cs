@@ -103,7 +103,7 @@ public class CookingUtility
 			{
 				// With no fuel the fire goes out at once, dropping the level to 0 while keeping
 				// progress and other bits.
-				b.Data = (uint)(b.Data & ~(uint)7); //clear fire level
+				b.Data = b.Data & ~(uint)7; //clear fire level
 			}
 		}
 		
@@ -117,7 +117,7 @@ public class CookingUtility
 				int effectiveLength = getEffectiveLength(curr.length*Game.FIXED_UPDATED_INTERVAL, b);
 				// A furnace counts one level higher than its stored fire, so stored level 4 heats
 				// like level 5.
-				uint effectiveFireLevel = ((b.BlockType == Block.Type.furnace) ? (uint)((b.Data & 7) + 1) : (b.Data & 7));
+				uint effectiveFireLevel = ((b.BlockType == Block.Type.furnace) ? ((b.Data & 7) + 1) : (b.Data & 7));
 				
 				// Stored level 0 in a furnace already returned earlier; this stops cooking at that
 				// level in case it is reached.
@@ -131,14 +131,14 @@ public class CookingUtility
 				{
 					// Progress is in thousandths per tick: an effective length of 40 ticks adds 25
 					// each tick.
-					uint diffLevel = (uint)Mathf.RoundToInt(1.0f / (float)effectiveLength * 1000.0f); 
+					uint diffLevel = (uint)Mathf.RoundToInt(1.0f / effectiveLength * 1000.0f); 
 					progress += diffLevel;
 					if(progress > 1000)
 					{
 						progress = 1000;
 					}
 					// Mask 4194303 keeps the low 22 bits, so only progress is overwritten.
-					b.Data = (uint)((b.Data & 4194303) | progress << 22);
+					b.Data = (b.Data & 4194303) | progress << 22;
 				}
 				if(progress >= 1000)
 				{

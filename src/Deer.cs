@@ -27,36 +27,36 @@ public class Deer : NPC {
 			if(value == Utility.UP) {
 				// Priority order matters: hurt beats attack, attack beats walking. The attack pose
 				// is only shown when damage > 0, so a baby (damage 0) never shows it.
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.up_hurt]; }
-				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.up_att_0]; }
-				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.up_att_1]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.up_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.up_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.up_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.up_hurt]; }
+				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.up_att_0]; }
+				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.up_att_1]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.up_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.up_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.up_2]; }
             }
 			else if(value == Utility.DOWN) {
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.down_hurt]; }
-				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.down_att_0]; }
-				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.down_att_1]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.down_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.down_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.down_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.down_hurt]; }
+				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.down_att_0]; }
+				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.down_att_1]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.down_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.down_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.down_2]; }
             }
 			else if(value == Utility.LEFT) {
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.left_hurt]; }
-				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.left_att_0]; }
-				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.left_att_1]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.left_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.left_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.left_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.left_hurt]; }
+				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.left_att_0]; }
+				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.left_att_1]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.left_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.left_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.left_2]; }
             }
 			else if(value == Utility.RIGHT) {
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.right_hurt]; }
-				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.right_att_0]; }
-				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.right_att_1]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.right_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.right_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.right_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.right_hurt]; }
+				else if(damage > 0 && (attackTime + (Mob.ATTACK_LENGTH/2f)) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.right_att_0]; }
+				else if(damage > 0 && (attackTime + Mob.ATTACK_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.right_att_1]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.right_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.right_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.right_2]; }
             }
 			// The field is stored only after the sprite is chosen, and not at all while dead, so a
 			// dead deer keeps the facing it died with.
@@ -108,7 +108,7 @@ public class Deer : NPC {
 		base.die();
 		// Set after base.die, which presumably marks the deer dead, so the Direction setter can no
 		// longer overwrite the corpse sprite.
-		gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.dead];
+		gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.dead];
 	}
 	public override void spawnGameObject (float X, float Y)
 	{
@@ -128,10 +128,10 @@ public class Deer : NPC {
 			// The hurt sprite is painted here directly because the flash must show even when
 			// Direction is not reassigned.
 			if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { 
-				if(direction == Utility.UP) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.up_hurt]; }
-				else if(direction == Utility.DOWN) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.down_hurt]; }
-				else if(direction == Utility.LEFT) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.left_hurt]; }
-				else if(direction == Utility.RIGHT) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[(int)type][Mob.Frame.right_hurt]; }
+				if(direction == Utility.UP) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.up_hurt]; }
+				else if(direction == Utility.DOWN) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.down_hurt]; }
+				else if(direction == Utility.LEFT) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.left_hurt]; }
+				else if(direction == Utility.RIGHT) { gameObject.renderer.material.mainTexture = spritePack[(int)type][Mob.Frame.right_hurt]; }
             }
 			else { Direction = direction; } 
         }

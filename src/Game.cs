@@ -2629,7 +2629,7 @@ public class Game : MonoBehaviour {
                     playerTile.chunk.setBlock(newBlock, playerTile.x, playerTile.y);
 
                     newBlock.loot = new Loot(new Loot.Single[] {
-                        new Loot.Single(new Item(Item.Type.no_item), Item.Tool.Ability.Type.plant_cut, (byte) 10)
+                        new Loot.Single(new Item(Item.Type.no_item), Item.Tool.Ability.Type.plant_cut, 10)
                     } , 1);
 
                     // Data's low three bits are cleared for the new wheat block, so it starts from

@@ -154,8 +154,7 @@ public class Language {
 			return null;
 		}
 		
-		Texture2D t = charBase as Texture2D;
-		t = (Texture2D)UnityEngine.Object.Instantiate(t); //instantatiate or resize won't work
+		Texture2D t = (Texture2D)UnityEngine.Object.Instantiate(charBase); //instantatiate or resize won't work
 		
 		t.Resize(getTextWidth(text), getTextHeight(text), TextureFormat.ARGB32, false);
 

@@ -85,7 +85,7 @@ public class Loot
 					}
 					// Each item rolls in [0, bias); the highest roll wins, so a bias of 3 tends to
 					// beat a bias of 1 but is not guaranteed to.
-					float r = Random.Range(0f, (float)single.bias);
+					float r = Random.Range(0f, single.bias);
 					if (r > value)
 					{
 						value = r;
@@ -96,11 +96,10 @@ public class Loot
 		} else {
 			foreach(Single single in this.items)
 			{
-				// Without a tool, only items whose required ability is the zero value are
-				// eligible.
-				if ((int)single.req == 0)
+				// Without a tool, only items whose required ability is none are eligible.
+				if (single.req == Item.Tool.Ability.Type.none)
 				{
-					float r = Random.Range(0f, (float)single.bias);					
+					float r = Random.Range(0f, single.bias);					
 					if (r > value)
 					{
 						value = r;

@@ -170,19 +170,19 @@ public class Pack
 				
 				if (Utility.distance(mobs[0], p.mobs[0]) < AGGRESSION_GAIN_DISTANCE) {
 					foreach (NPC k in p.mobs) {
-						if (!attackTarget.Contains((Mob)k)) {
-							attackTarget.Add((Mob)k);
+						if (!attackTarget.Contains(k)) {
+							attackTarget.Add(k);
 						}
 					}
 				}
 			}
 			
-			if (!chunk.world.player.dead() && !attackTarget.Contains((Mob)chunk.world.player) && Utility.distance(mobs[0], chunk.world.player) < AGGRESSION_GAIN_DISTANCE) {
-				attackTarget.Add((Mob)chunk.world.player);
+			if (!chunk.world.player.dead() && !attackTarget.Contains(chunk.world.player) && Utility.distance(mobs[0], chunk.world.player) < AGGRESSION_GAIN_DISTANCE) {
+				attackTarget.Add(chunk.world.player);
 			}
 			
-			if (!chunk.world.player.dead() && !attackTarget.Contains((Mob)chunk.world.player) && Utility.distance(mobs[0], chunk.world.player) < AGGRESSION_GAIN_DISTANCE) {
-				attackTarget.Add((Mob)chunk.world.player);
+			if (!chunk.world.player.dead() && !attackTarget.Contains(chunk.world.player) && Utility.distance(mobs[0], chunk.world.player) < AGGRESSION_GAIN_DISTANCE) {
+				attackTarget.Add(chunk.world.player);
 			}
 		} else if (getStance(type) == Pack.Stance.fearful) {
 			foreach (Pack p in world.packs) {
@@ -196,15 +196,15 @@ public class Pack
 				
 				if (Utility.distance(mobs[0], p.mobs[0]) < AGGRESSION_GAIN_DISTANCE) {
 					foreach (NPC k in p.mobs) {
-						if (!attackTarget.Contains((Mob)k)) {
-							attackTarget.Add((Mob)k);
+						if (!attackTarget.Contains(k)) {
+							attackTarget.Add(k);
 						}
 					}
 				}
 			}
 			
-			if (!chunk.world.player.dead() && !attackTarget.Contains((Mob)chunk.world.player) && Utility.distance(mobs[0], chunk.world.player) < AGGRESSION_GAIN_DISTANCE) {
-				attackTarget.Add((Mob)chunk.world.player);
+			if (!chunk.world.player.dead() && !attackTarget.Contains(chunk.world.player) && Utility.distance(mobs[0], chunk.world.player) < AGGRESSION_GAIN_DISTANCE) {
+				attackTarget.Add(chunk.world.player);
 			}
 		}
 		

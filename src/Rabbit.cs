@@ -15,28 +15,28 @@ public class Rabbit : NPC {
 			int frame = Utility.animate(moveTime, 60, 4); //anim cycle is animFrameLength * 4;
 			if(value == Utility.UP) {
 				// Hurt is checked first so the flash overrides walking.
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.up_hurt]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.up_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.up_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.up_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.up_hurt]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.up_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.up_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.up_2]; }
             }
 			else if(value == Utility.DOWN) {
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.down_hurt]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.down_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.down_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.down_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.down_hurt]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.down_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.down_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.down_2]; }
             }
 			else if(value == Utility.LEFT) {
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.left_hurt]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.left_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.left_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.left_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.left_hurt]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.left_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.left_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.left_2]; }
             }
 			else if(value == Utility.RIGHT) {
-				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.right_hurt]; }
-				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.right_0]; }
-				else if(frame == 2) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.right_1];  }
-				else { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.right_2]; }
+				if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.right_hurt]; }
+				else if(!moving || frame == 1 || frame == 3) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.right_0]; }
+				else if(frame == 2) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.right_1];  }
+				else { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.right_2]; }
             }
 			// Skipped while dead, so the facing at death is kept.
 			direction = value;
@@ -60,7 +60,7 @@ public class Rabbit : NPC {
 		base.die();
 		// Set after base.die so later Direction sets, which return early once dead, cannot replace
 		// it.
-		gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.dead];
+		gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.dead];
 	}
 	
 	public override void spawnGameObject (float X, float Y)
@@ -77,10 +77,10 @@ public class Rabbit : NPC {
 		if(!dead()) {
 			// Repaints the hurt frame every frame while the flash lasts.
 			if((hurtTime + Mob.HURT_LENGTH) > UnityEngine.Time.time) { 
-				if(direction == Utility.UP) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.up_hurt]; }
-				else if(direction == Utility.DOWN) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.down_hurt]; }
-				else if(direction == Utility.LEFT) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.left_hurt]; }
-				else if(direction == Utility.RIGHT) { gameObject.renderer.material.mainTexture = (UnityEngine.Texture)spritePack[Mob.Frame.right_hurt]; }
+				if(direction == Utility.UP) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.up_hurt]; }
+				else if(direction == Utility.DOWN) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.down_hurt]; }
+				else if(direction == Utility.LEFT) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.left_hurt]; }
+				else if(direction == Utility.RIGHT) { gameObject.renderer.material.mainTexture = spritePack[Mob.Frame.right_hurt]; }
             }
 			else { Direction = direction; } 
         }

@@ -220,7 +220,7 @@ public class Tile
                 this.construct(Type.dirt);
                 // Dirt has autoTiles false, so its texture has to be set here. Without this line
                 // the grass picture would stay.
-                this.gameObject.renderer.material.mainTexture = textures[this.TileType][0] as Texture;
+                this.gameObject.renderer.material.mainTexture = textures[this.TileType][0];
             }
         }
         else if(this.TileType == Type.water_shallow || this.TileType == Type.water_deep)
@@ -277,7 +277,7 @@ public class Tile
         this.gameObject = Utility.createBox(name, material, new Vector3(p.x, 0, p.z), Utility.VECT_TILE_LAYER, Utility.BLOCK_SCALE_V3);
         // The TileType must already have an entry in textures, which means loadResources must run
         // first. Index 0 is the no-border picture for blended kinds.
-        this.gameObject.renderer.material.mainTexture = textures[this.TileType][0] as Texture;
+        this.gameObject.renderer.material.mainTexture = textures[this.TileType][0];
         if (this.autoTiles)
             this.autoTile();
     }
@@ -315,7 +315,7 @@ public class Tile
         // When autoTile runs before spawnGameObject has made the object, only the hash is worked
         // out. The picture is set once the object exists.
         if (this.gameObject != null)    
-            this.gameObject.renderer.material.mainTexture = textures[this.TileType][hash] as Texture;
+            this.gameObject.renderer.material.mainTexture = textures[this.TileType][hash];
     }
     /// <summary>
     /// Cuts a 24x24 source picture into 16 tile pictures, one for each 4-bit neighbour hash. Index
@@ -472,7 +472,7 @@ public class Tile
         // The hash is appended to the object name on every call, so the name keeps growing each
         // time the tile re-tiles.
         this.gameObject.name += " hash:" + hash;
-        this.gameObject.renderer.material.mainTexture = textures[this.TileType][hash] as Texture;
+        this.gameObject.renderer.material.mainTexture = textures[this.TileType][hash];
     }   
     private void autoTileStones(Tile[] adjacents)
     {
@@ -490,7 +490,7 @@ public class Tile
         if (adjacents[3] != null && (adjacents[3].TileType != this.TileType && adjacents[3].TileType != Type.stone && adjacents[3].TileType != Type.coal && adjacents[3].TileType != Type.salt && adjacents[3].TileType != Type.tin && adjacents[3].TileType != Type.iron && adjacents[3].TileType != Type.silver && adjacents[3].TileType != Type.gold))
             hash |= 8;
         this.gameObject.name += " hash:" + hash;
-        this.gameObject.renderer.material.mainTexture = textures[this.TileType][hash] as Texture;
+        this.gameObject.renderer.material.mainTexture = textures[this.TileType][hash];
     }   
     public Vector3 getWorldPosition()
     {

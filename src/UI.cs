@@ -672,8 +672,7 @@ public class UI : MonoBehaviour
 
                             if (craftingPosition.x == i && craftingPosition.y == j) {
                                 // Draw the item name texture
-                                Texture2D itemName = null;
-                                itemName = Language.getNameTexture (item.ItemType, Color.white);
+                                Texture2D itemName = Language.getNameTexture (item.ItemType, Color.white);
                                 if (itemName != null) {
                                     drawName (craftGridRect.x + i * 40 + (i + 1) * 5, craftGridRect.y + j * 40 + (j + 1) * 5, itemName);
                                     Destroy (itemName);
@@ -692,8 +691,7 @@ public class UI : MonoBehaviour
 
                             if (craftingPosition.x == i && craftingPosition.y == j) {
                                 // Draw the item name texture
-                                Texture2D itemName = null;
-                                itemName = Language.getNameTexture (item.ItemType, Color.white);
+                                Texture2D itemName = Language.getNameTexture (item.ItemType, Color.white);
                                 if (itemName != null) {
                                     drawName (craftGridRect.x + i * 40 + (i + 1) * 5, craftGridRect.y + j * 40 + (j + 1) * 5, itemName);
                                     Destroy (itemName);
