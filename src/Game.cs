@@ -2802,9 +2802,9 @@ public class Game : MonoBehaviour {
                 /* In the direction the player is facing, look for a tile ADJ to the active tile they are on. */
 
                 int dir = player.Direction;
-                if (dir == 0) {
+                if (dir == Utility.DOWN) {
                     dir = 2;
-                } else if (dir == 2) {
+                } else if (dir == Utility.UP) {
                     dir = 0;
                 }
 
@@ -2844,9 +2844,9 @@ public class Game : MonoBehaviour {
 
             if (player.Tool.placeBlock != Block.Type.no_block) { // Block building.
                 int dir = player.Direction;
-                if (dir == 0) {
+                if (dir == Utility.DOWN) {
                     dir = 2;
-                } else if (dir == 2) {
+                } else if (dir == Utility.UP) {
                     dir = 0;
                 }
 
@@ -2891,8 +2891,7 @@ public class Game : MonoBehaviour {
             }
 
         } else {
-            // Bare-handed reach for actions is 8.
-            dist = 8;
+            dist = Item.EMPTY_TOOL_RANGE; // Bare-handed reach.
         }
 
         if (player.Direction == Utility.DOWN) {

@@ -1448,8 +1448,7 @@ public static readonly int EMPTY_TOOL_RANGE = 8;
 		else if (i.ItemType == Type.gem_diamond)
 		{
 			i.Weight = 20;
-			// The literal 8 equals EMPTY_TOOL_RANGE, so the diamond has the bare-hand reach.
-			i.tool = new Tool (Tool.Mat.other , 1, 8 , 200 , new Tool.Ability[]{new Tool.Ability (Tool.Ability.Type.plant_cut , 2.0f) , new Tool.Ability (Tool.Ability.Type.stone_destroy , 1.0f)});
+			i.tool = new Tool (Tool.Mat.other , 1, EMPTY_TOOL_RANGE , 200 , new Tool.Ability[]{new Tool.Ability (Tool.Ability.Type.plant_cut , 2.0f) , new Tool.Ability (Tool.Ability.Type.stone_destroy , 1.0f)});
 		}
 		else if (i.ItemType == Type.gem_emerald)
 		{

@@ -804,7 +804,7 @@ public class WorldIO {
     public static string writeItem(Item item, char separator1, char separator2) {
         if (item == null) {
             // An empty slot is written as the marker, so its position in a container is kept.
-            return separator1 + "-1" + separator2;
+            return separator1 + EMPTY_ELEMENT + separator2;
         }
         
         string t = string.Empty;
