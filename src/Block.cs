@@ -650,7 +650,7 @@ public class Block
 			}
 			
 			// Gives 0 or 1, which alternates over time. It chooses between the two flame frames.
-			int isAnimated = Utility.animate(Time.time, 200, 2);
+			int flameFrame = Utility.animate(Time.time, 200, 2);
 			uint index = Data & 7;
 			if(index != 0)
 			{
@@ -701,7 +701,7 @@ public class Block
 			// Level 0 has no animated frame. Levels 1 to 4 alternate between index n and index n +
 			// 4. For example, level 3 on an animated tick uses index 7, which is
 			// "b_fireplace_3_1".
-			if(isAnimated == 0 || (Data & 7) == 0)
+			if(flameFrame == 0 || (Data & 7) == 0)
 			{
 				gameObject.renderer.material.mainTexture = Block.textures[this.BlockType][index];
 			}
@@ -953,13 +953,13 @@ public class Block
 			return;
 		}
 		
-		int type = 0;
-		if(adjacents[0] == null || adjacents[0].Block == null || adjacents[0].Block.BlockType != this.BlockType){type |= 1;}
-		if(adjacents[1] == null || adjacents[1].Block == null || adjacents[1].Block.BlockType != this.BlockType){type |= 2;}
-		if(adjacents[2] == null || adjacents[2].Block == null || adjacents[2].Block.BlockType != this.BlockType){type |= 4;}
-		if(adjacents[3] == null || adjacents[3].Block == null || adjacents[3].Block.BlockType != this.BlockType){type |= 8;}
+		int hash = 0;
+		if(adjacents[0] == null || adjacents[0].Block == null || adjacents[0].Block.BlockType != this.BlockType){hash |= 1;}
+		if(adjacents[1] == null || adjacents[1].Block == null || adjacents[1].Block.BlockType != this.BlockType){hash |= 2;}
+		if(adjacents[2] == null || adjacents[2].Block == null || adjacents[2].Block.BlockType != this.BlockType){hash |= 4;}
+		if(adjacents[3] == null || adjacents[3].Block == null || adjacents[3].Block.BlockType != this.BlockType){hash |= 8;}
 		
-		this.gameObject.renderer.material.mainTexture = Block.textures[this.BlockType][type];
+		this.gameObject.renderer.material.mainTexture = Block.textures[this.BlockType][hash];
 	}
 	
 	/// <summary>
@@ -968,7 +968,7 @@ public class Block
 	/// </summary>
 	public void autoTileStone(Tile[] adjacents)
 	{
-		int type = 0;
+		int hash = 0;
 		if(
 			adjacents[0] == null || 
 			adjacents[0].Block == null || 
@@ -978,7 +978,7 @@ public class Block
 			)
 		)
 		{
-			type |= 1;
+			hash |= 1;
 		}
 		if(
 			adjacents[1] == null || 
@@ -989,7 +989,7 @@ public class Block
 			)
 		)
 		{
-			type |= 2;
+			hash |= 2;
 		}
 		if(
 			adjacents[2] == null || 
@@ -1000,7 +1000,7 @@ public class Block
 			)
 		)
 		{
-			type |= 4;
+			hash |= 4;
 		}
 		if(
 			adjacents[3] == null || 
@@ -1011,10 +1011,10 @@ public class Block
 			)
 		)
 		{
-			type |= 8;
+			hash |= 8;
 		}
 		
-		this.gameObject.renderer.material.mainTexture = Block.textures[this.BlockType][type];
+		this.gameObject.renderer.material.mainTexture = Block.textures[this.BlockType][hash];
 		
 	}
 	

@@ -63,11 +63,11 @@ public class ChunkHash {
 	}
 
 	public int size() {
-		int i = 0;
+		int count = 0;
 		foreach (LinkedList<Chunk> l in chunks) {
-			i += l.Count;
+			count += l.Count;
 		}
-		return i;
+		return count;
 	}
 
 	/// <summary>

@@ -40,19 +40,19 @@ public class CookingUtility
 		{
 			Item fuelItem = null;
 			int fuelIndex = -1;
-			float minFuel = -1.0f;
+			float bestRoll = -1.0f;
 			// Fuel comes from the slots before COOKING_TARGET; keeping the highest random draw
 			// picks one occupied slot uniformly at random each tick.
 			for(int i = 0; i < Block.COOKING_TARGET; ++i)
 			{
 				if(b.container[i] != null)
 				{
-					float currFuel = UnityEngine.Random.value;
-					if(currFuel > minFuel)
+					float roll = UnityEngine.Random.value;
+					if(roll > bestRoll)
 					{
 						fuelItem = b.container[i];
 						fuelIndex = i;
-						minFuel = currFuel;
+						bestRoll = roll;
 					}
 				}
 			}
@@ -131,8 +131,8 @@ public class CookingUtility
 				{
 					// Progress is in thousandths per tick: an effective length of 40 ticks adds 25
 					// each tick.
-					uint diffLevel = (uint)Mathf.RoundToInt(1.0f / effectiveLength * 1000.0f); 
-					progress += diffLevel;
+					uint progressStep = (uint)Mathf.RoundToInt(1.0f / effectiveLength * 1000.0f); 
+					progress += progressStep;
 					if(progress > 1000)
 					{
 						progress = 1000;

@@ -1048,16 +1048,16 @@ public class Game : MonoBehaviour {
 
                                 if (UI.renamingObject is Item) {
 
-                                    Item x = (Item) UI.renamingObject;
+                                    Item renamedItem = (Item) UI.renamingObject;
                                     // The return leaves the state and selection as they were, so a
                                     // skull stays selected in the inventory.
-                                    if (x.ItemType == Item.Type.skull) // Skulls cannot be named.
+                                    if (renamedItem.ItemType == Item.Type.skull) // Skulls cannot be named.
                                         return;
 
                                     // The name is seeded with the glyphs already given to this
                                     // item type, so the player edits it instead of starting from
                                     // scratch.
-                                    UI.currentName = Language.getName(x.ItemType);
+                                    UI.currentName = Language.getName(renamedItem.ItemType);
                                 }
 
                                 gameState = State.naming;
@@ -1128,9 +1128,9 @@ public class Game : MonoBehaviour {
                                     // Taking one tool off a stack leaves no free slot, so the old
                                     // tool goes through addItem. Whatever does not fit is dropped
                                     // at the player's feet.
-                                    Item temp = player.addItem(cacheTool);
-                                    if (temp != null) { // No item - addItem
-                                        dropItem(temp);
+                                    Item leftover = player.addItem(cacheTool);
+                                    if (leftover != null) { // No item - addItem
+                                        dropItem(leftover);
                                     }
                                     player.Tool = new Item(inventItem);
                                     player.Tool.Stack = 1;
@@ -1492,20 +1492,20 @@ public class Game : MonoBehaviour {
                         this.audio.clip = SoundUtility.menu_back;
                         this.audio.PlayOneShot(this.audio.clip);
                     } else {
-                        Item x = player.getInventoryItem(UI.inventoryPosition);
-                        if (x != null) {
-                            if (x.consumable != null) {
+                        Item cursorItem = player.getInventoryItem(UI.inventoryPosition);
+                        if (cursorItem != null) {
+                            if (cursorItem.consumable != null) {
                                 player.consume(UI.inventoryPosition);
 
                                 this.audio.clip = SoundUtility.consume;
                                 this.audio.PlayOneShot(this.audio.clip);
-                            } else if (x.ItemType == Item.Type.clay_written || x.ItemType == Item.Type.stone_rectangular_written
-                                || x.ItemType == Item.Type.cloth_written) {
+                            } else if (cursorItem.ItemType == Item.Type.clay_written || cursorItem.ItemType == Item.Type.stone_rectangular_written
+                                || cursorItem.ItemType == Item.Type.cloth_written) {
 
-                                interactingItem = x;
+                                interactingItem = cursorItem;
                                 // Written items are looked up by the id saved in Data when writing
                                 // finished.
-                                UI.currentWrittenItem = Item.writtenItems[(int)x.Data];
+                                UI.currentWrittenItem = Item.writtenItems[(int)cursorItem.Data];
                                 gameState = State.reading; // Read something now...
 
                                 this.audio.clip = SoundUtility.menu_select;
@@ -2193,8 +2193,8 @@ public class Game : MonoBehaviour {
 
                     /* Prevent collision detection with self... */
                     if (mob != e) {
-                        Bounds mob1 = mob.gameObject.collider.bounds;
-                        if (mob1.Intersects(b)) {
+                        Bounds mobBounds = mob.gameObject.collider.bounds;
+                        if (mobBounds.Intersects(b)) {
                             return true;
                         }
                     }
@@ -2425,15 +2425,15 @@ public class Game : MonoBehaviour {
         foreach (Pack p in activeWorld.packs) {
             foreach (Mob m in p.mobs) {
 
-                Bounds swordBound = m.gameObject.collider.bounds;
+                Bounds mobBounds = m.gameObject.collider.bounds;
 
-                if (swordBound.IntersectRay(r)) {
+                if (mobBounds.IntersectRay(r)) {
                     /* Make sure we're within distance of the player. */
-                    Vector3 playerToSword = m.Position - player.Position;
+                    Vector3 playerToMob = m.Position - player.Position;
 
                     // Mobs are hit along the facing ray, within reach plus 8, and only once their
                     // hurt time has passed. The first mob found takes the hit and the method ends.
-                    if (playerToSword.magnitude <= dist + 8 && m.hurtTime + Mob.HURT_LENGTH < Time.time) {
+                    if (playerToMob.magnitude <= dist + 8 && m.hurtTime + Mob.HURT_LENGTH < Time.time) {
                         player.playerAttack(m);
                         return;
                     }
@@ -2449,9 +2449,9 @@ public class Game : MonoBehaviour {
                     if (m.gameObject == null)
                         continue;
 
-                    Bounds swordBound = m.gameObject.collider.bounds;
+                    Bounds mobBounds = m.gameObject.collider.bounds;
 
-                    if (swordBound.IntersectRay(r)) {
+                    if (mobBounds.IntersectRay(r)) {
                         /* Make sure we're within distance of the player. */
                         Vector3 delta = m.Position - player.Position;
 
@@ -2505,11 +2505,11 @@ public class Game : MonoBehaviour {
                 for (byte x = 0; x < Chunk.DIMENSION; x++) {
                     for (byte y = 0; y < Chunk.DIMENSION; y++) {
 
-                        Block t0 = chunk.getBlock(x, y);
-                        if (t0 != null) {
+                        Block hitBlock = chunk.getBlock(x, y);
+                        if (hitBlock != null) {
                             // Blocks are hit at the point in front of the player, not along a ray.
-                            if (t0.gameObject.collider.bounds.Contains(collidePoint)) {
-                                Loot loot = t0.loot;
+                            if (hitBlock.gameObject.collider.bounds.Contains(collidePoint)) {
+                                Loot loot = hitBlock.loot;
                                 if (loot == null)
                                     break;
 
@@ -2557,11 +2557,11 @@ public class Game : MonoBehaviour {
                                 }
 
                                 /* Block construction */
-                                Tile[] neighbouringTiles = activeWorld.getTileAdjacents(t0.OnTile);
+                                Tile[] neighbouringTiles = activeWorld.getTileAdjacents(hitBlock.OnTile);
 
                                 // The hit tile and its neighbours are refreshed, since hitting the
                                 // block may change how they are drawn.
-                                t0.OnTile.update();
+                                hitBlock.OnTile.update();
                                 foreach (Tile neighbour in neighbouringTiles) {
                                     if (neighbour != null) {
                                         neighbour.update();
@@ -2569,7 +2569,7 @@ public class Game : MonoBehaviour {
                                 }
 
                                 /* Player attack block */
-                                player.playerAttack(t0);
+                                player.playerAttack(hitBlock);
                                 return;
 
                             }
@@ -2913,51 +2913,51 @@ public class Game : MonoBehaviour {
                 for (byte x = 0; x < Chunk.DIMENSION; x++) {
                     for (byte y = 0; y < Chunk.DIMENSION; y++) {
 
-                        Tile t0 = chunk.getTile(x, y);
-                        if (t0 != null) {
-                            if (t0.gameObject.collider.bounds.Contains(collidePoint)) {
+                        Tile hitTile = chunk.getTile(x, y);
+                        if (hitTile != null) {
+                            if (hitTile.gameObject.collider.bounds.Contains(collidePoint)) {
                                 // A fireplace or furnace opens the cooking view, and a chest opens
                                 // the chest view. Otherwise, a chisel turns stone brick into a
                                 // furnace with Data cleared.
-                                if (t0.Block != null) { // Pull up the container menu...
-                                    if (t0.Block.BlockType == Block.Type.fireplace || t0.Block.BlockType == Block.Type.furnace) {
+                                if (hitTile.Block != null) { // Pull up the container menu...
+                                    if (hitTile.Block.BlockType == Block.Type.fireplace || hitTile.Block.BlockType == Block.Type.furnace) {
                                         gameState = State.cooking;
-                                        interactingBlock = t0.Block;
-                                    } else if (t0.Block.BlockType == Block.Type.chest) {
+                                        interactingBlock = hitTile.Block;
+                                    } else if (hitTile.Block.BlockType == Block.Type.chest) {
                                         gameState = State.chest;
-                                        interactingBlock = t0.Block;
+                                        interactingBlock = hitTile.Block;
                                     } else if (player.Tool != null) { // Player can chisel up stone for different items.
-                                        if (player.Tool.tool.hasAbility(Item.Tool.Ability.Type.chisel) && t0.Block.BlockType == Block.Type.stone_brick) {
+                                        if (player.Tool.tool.hasAbility(Item.Tool.Ability.Type.chisel) && hitTile.Block.BlockType == Block.Type.stone_brick) {
 
-                                            t0.Block.BlockType = Block.Type.furnace;
+                                            hitTile.Block.BlockType = Block.Type.furnace;
 
-                                            t0.Block.construct(t0.Block.BlockType);
-                                            t0.Block.Data = 0x00;
+                                            hitTile.Block.construct(hitTile.Block.BlockType);
+                                            hitTile.Block.Data = 0x00;
 
-                                            Utility.addAudioSource(t0.Block.gameObject);
+                                            Utility.addAudioSource(hitTile.Block.gameObject);
                                         }
                                     }
                                 } else { // Tile can have loot.
 
-                                    if (t0.TileType == Tile.Type.dirt && player.Tool != null && player.Tool.tool.hasAbility(Item.Tool.Ability.Type.dirt_dig)) {
+                                    if (hitTile.TileType == Tile.Type.dirt && player.Tool != null && player.Tool.tool.hasAbility(Item.Tool.Ability.Type.dirt_dig)) {
                                         // Digging fails when a uniform random value is above the
                                         // tool's dirt_dig efficiency. A failed dig still counts as
                                         // a swing.
                                         if (UnityEngine.Random.value > t.getEfficiency(Item.Tool.Ability.Type.dirt_dig)) {
-                                            player.playerAttack(t0);
+                                            player.playerAttack(hitTile);
                                             return;
                                         }
 
-                                        t0.TileType = Tile.Type.dirt_tilted;
-                                        t0.construct(Tile.Type.dirt_tilted);
-                                        t0.gameObject.renderer.material.mainTexture = Tile.textures[Tile.Type.dirt_tilted][0];
+                                        hitTile.TileType = Tile.Type.dirt_tilted;
+                                        hitTile.construct(Tile.Type.dirt_tilted);
+                                        hitTile.gameObject.renderer.material.mainTexture = Tile.textures[Tile.Type.dirt_tilted][0];
 
-                                        player.playerAttack(t0);
+                                        player.playerAttack(hitTile);
                                         return;
 
                                     }
 
-                                    Loot loot = t0.loot;
+                                    Loot loot = hitTile.loot;
                                     if (loot == null)
                                         break;
 
@@ -2995,9 +2995,9 @@ public class Game : MonoBehaviour {
 
 
                                     /* Block construction */
-                                    Tile[] neighbouringTiles = activeWorld.getTileAdjacents(t0);
+                                    Tile[] neighbouringTiles = activeWorld.getTileAdjacents(hitTile);
 
-                                    t0.update();
+                                    hitTile.update();
                                     foreach (Tile neighbour in neighbouringTiles) {
                                         if (neighbour != null) {
                                             neighbour.update();
@@ -3005,7 +3005,7 @@ public class Game : MonoBehaviour {
                                     }
 
                                     /* Player attack block */
-                                    player.playerAttack(t0);
+                                    player.playerAttack(hitTile);
                                     break;
                                 }
                             }

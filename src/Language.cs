@@ -49,8 +49,8 @@ public class Language {
 	/// The old glyph is kept so that stored IDs still resolve through getCharacter. Throws if old
 	/// is not in characters.
 	/// </summary>
-	public static void replaceCharacter(Character old, Character n) {
-		characters[characters.IndexOf(old)] = n;
+	public static void replaceCharacter(Character old, Character replacement) {
+		characters[characters.IndexOf(old)] = replacement;
 		oldCharacters.Add(old);
 	}
 

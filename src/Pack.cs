@@ -208,7 +208,7 @@ public class Pack
 			}
 		}
 		
-		bool damagable = false;
+		bool anyCanDamage = false;
 		
 		// Index 0 gets leader logic. Members are steered before their own fixedUpdate runs, so the
 		// new directions take effect in the same step.
@@ -223,8 +223,8 @@ public class Pack
 			
 			m.fixedUpdate();
 			
-			if (!damagable && m.damage > 0) {
-				damagable = true;
+			if (!anyCanDamage && m.damage > 0) {
+				anyCanDamage = true;
 			}
 		}
 		
@@ -241,10 +241,10 @@ public class Pack
 			
 			// Direction 5 leaves the spawn tile as found. Any other value shifts it to that
 			// adjacent tile.
-			byte s = Utility.getRandomDirection((byte)(Random.value * 6));
+			byte dir = Utility.getRandomDirection((byte)(Random.value * 6));
 			
-			if (s != 5) {
-				t = chunk.world.getTileAdjacents(t)[s];
+			if (dir != 5) {
+				t = chunk.world.getTileAdjacents(t)[dir];
 			}
 			
 			// Pack kinds grow only while below getPackSizeMax. New deer are born as babies.
@@ -308,7 +308,7 @@ public class Pack
 			}
 		}
 		
-		canFight = damagable;
+		canFight = anyCanDamage;
 	
 	}
 
@@ -423,10 +423,10 @@ public class Pack
 				// While idle, an aggressive leader chases and attacks any target closer than
 				// IMMED_ATTACK_DISTANCE. If there is none, it may start hunting (MTTH 120).
 				foreach (Mob n in attackTarget) {
-					 float prob = Utility.distance(m, n);
+					 float dist = Utility.distance(m, n);
 				    
-				    if (prob < IMMED_ATTACK_DISTANCE) {
-				        if (prob > m.attackRange) {
+				    if (dist < IMMED_ATTACK_DISTANCE) {
+				        if (dist > m.attackRange) {
 				            moveTowards(m, n.gameObject.transform.position);
 				        } else {
 				            m.aiMoving = false;
@@ -505,10 +505,10 @@ public class Pack
 			faceClosestTarget(m, attackTarget);
 			
 			foreach (Mob n in attackTarget) {
-				float prob = Utility.distance(m, n);
+				float dist = Utility.distance(m, n);
 				
-				if (prob < IMMED_ATTACK_DISTANCE) {
-					if (prob > m.attackRange) {
+				if (dist < IMMED_ATTACK_DISTANCE) {
+					if (dist > m.attackRange) {
 						moveTowards(m, n.gameObject.transform.position);
 					} else {
 						m.aiMoving = false;
@@ -558,9 +558,9 @@ public class Pack
 				
 				moveTowards(m, t.Position);
 				
-				float prob = Utility.distance(m, t);
+				float dist = Utility.distance(m, t);
 				
-				if (prob < m.attackRange) {
+				if (dist < m.attackRange) {
 					m.aiMoving = false;
 					m.moving = false;
 					
@@ -598,14 +598,14 @@ public class Pack
 	}
 	
 	/// <summary>
-	/// Follower state machine. prob is the distance to the leader at the start of the step and is
-	/// reused at the end. The split path returns without refreshing aiLastPos.
+	/// Follower state machine. leaderDist is the distance to the leader at the start of the step
+	/// and is reused at the end. The split path returns without refreshing aiLastPos.
 	/// </summary>
 	public void updateFollower (NPC m) {
 		
-		float prob = Mathf.Abs((m.Position - mobs[0].Position).magnitude);
+		float leaderDist = Mathf.Abs((m.Position - mobs[0].Position).magnitude);
 		
-		if (prob > SPLIT_DISTANCE) {
+		if (leaderDist > SPLIT_DISTANCE) {
 			splitMob = m;
 			
 			return;
@@ -613,7 +613,7 @@ public class Pack
 		
 		// Beyond MAX, or while fleeing, followers run to the leader. Passive followers that can
 		// deal damage first hit any target in reach.
-		if (prob > KEEP_DISTANCE_MAX || state == Pack.State.fleeing) {
+		if (leaderDist > KEEP_DISTANCE_MAX || state == Pack.State.fleeing) {
 			if (state == Pack.State.fleeing && getStance(type) == Pack.Stance.passive && m.damage > 0) {
 				foreach (Mob n in attackTarget) {
 					if (Utility.distance(m, n) <= m.attackRange) {
@@ -627,7 +627,7 @@ public class Pack
 			}
 			
 			moveTowards(m, mobs[0].gameObject.transform.position);
-		} else if (prob < KEEP_DISTANCE_MIN) {
+		} else if (leaderDist < KEEP_DISTANCE_MIN) {
 			m.aiMoving = false;
 			m.Moving = false;
 		} else {
@@ -709,10 +709,10 @@ public class Pack
 			
 			if (m.damage > 0 && Utility.distance(m, mobs [0]) < KEEP_DISTANCE_MAX) {
 				foreach (Mob n in attackTarget) {
-					float k = Utility.distance(m, n);
+					float dist = Utility.distance(m, n);
 					
-					if (k < DEFENCE_DISTANCE) {
-						if (k > m.attackRange) {
+					if (dist < DEFENCE_DISTANCE) {
+						if (dist > m.attackRange) {
 							if (Random.value < Utility.MTTH(Game.FIXED_UPDATED_INTERVAL * 1)) {
 								moveTowards(m, n.gameObject.transform.position);
 							}
@@ -728,7 +728,7 @@ public class Pack
 				}
 			}
 			
-			if (prob > KEEP_DISTANCE_MED) {
+			if (leaderDist > KEEP_DISTANCE_MED) {
 				moveTowards(m, mobs [0].gameObject.transform.position);
 			} else {
 				m.aiMoving = false;
@@ -919,15 +919,15 @@ public class Pack
 		}
 		
 		Mob t = attackTarget[0];
-		float prob = Utility.distance(m, t);
+		float closestDist = Utility.distance(m, t);
 		
 		for (int i = 1; i < attackTarget.Count; i++) {
 			Mob n = attackTarget[i];
 			
 			float d = Utility.distance(m, n);
 			
-			if (d < prob) {
-				prob = d;
+			if (d < closestDist) {
+				closestDist = d;
 				t = n;
 			}
 		}
@@ -943,15 +943,15 @@ public class Pack
 		}
 		
 		Mob t = attackTarget[0];
-		float prob = Utility.distance(m, t);
+		float closestDist = Utility.distance(m, t);
 		
 		for (int i = 1; i < attackTarget.Count; i++) {
 			Mob n = attackTarget[i];
 			
 			float d = Utility.distance(m, n);
 			
-			if (d < prob) {
-				prob = d;
+			if (d < closestDist) {
+				closestDist = d;
 				t = n;
 			}
 		}
@@ -984,24 +984,24 @@ public class Pack
 			int n = (int)(Random.value * 3) + 2;
 			
 			for (int i = 0; i < m + n; i++) {
-				Tile s = getSpawnTile(t, i);
+				Tile spawnTile = getSpawnTile(t, i);
 				
-				if (s == null) {
+				if (spawnTile == null) {
 					continue;
 				}
 				
-				Deer m0;
+				Deer member;
 				
 				if (i < n) {
-					m0 = new Deer(s.gameObject.transform.position.x, s.gameObject.transform.position.z, Deer.Type.adult);
+					member = new Deer(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z, Deer.Type.adult);
 				} else {
-					m0 = new Deer(s.gameObject.transform.position.x, s.gameObject.transform.position.z, Deer.Type.baby);
+					member = new Deer(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z, Deer.Type.baby);
 				}
 				
-				m0.pack = p;
-				m0.Direction = (byte)Random.Range(0, 4);
+				member.pack = p;
+				member.Direction = (byte)Random.Range(0, 4);
 				
-				p.add(m0);
+				p.add(member);
 			}
 			
 			p.state = Pack.State.idle;
@@ -1017,18 +1017,18 @@ public class Pack
 			int m = (int)(Random.value * 3) + 2;
 			
 			for (int i = 0; i < m; i++) {
-				Tile s = getSpawnTile(t, i);
+				Tile spawnTile = getSpawnTile(t, i);
 				
-				if (s == null) {
+				if (spawnTile == null) {
 					continue;
 				}
 				
-				Sheep m0 = new Sheep(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
+				Sheep member = new Sheep(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z);
 				
-				m0.pack = p;
-				m0.Direction = (byte)Random.Range(0, 4);
+				member.pack = p;
+				member.Direction = (byte)Random.Range(0, 4);
 				
-				p.add(m0);
+				p.add(member);
 			}
 			
 			p.state = Pack.State.idle;
@@ -1044,18 +1044,18 @@ public class Pack
 			int m = (int)(Random.value * 2) + 2;
 			
 			for (int i = 0; i < m; i++) {
-				Tile s = getSpawnTile(t, i);
+				Tile spawnTile = getSpawnTile(t, i);
 				
-				if (s == null) {
+				if (spawnTile == null) {
 					continue;
 				}
 				
-				Wolf m0 = new Wolf(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
+				Wolf member = new Wolf(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z);
 				
-				m0.pack = p;
-				m0.Direction = (byte)Random.Range(0, 4);
+				member.pack = p;
+				member.Direction = (byte)Random.Range(0, 4);
 				
-				p.add(m0);
+				p.add(member);
 			}
 			
 			p.state = Pack.State.hunting;
@@ -1071,18 +1071,18 @@ public class Pack
 			int m = (int)(Random.value * 2) + 2;
 			
 			for (int i = 0; i < m; i++) {
-				Tile s = getSpawnTile(t, i);
+				Tile spawnTile = getSpawnTile(t, i);
 				
-				if (s == null) {
+				if (spawnTile == null) {
 					continue;
 				}
 				
-				Neanderthal m0 = new Neanderthal(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
+				Neanderthal member = new Neanderthal(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z);
 				
-				m0.pack = p;
-				m0.Direction = (byte)Random.Range(0, 4);
+				member.pack = p;
+				member.Direction = (byte)Random.Range(0, 4);
 				
-				p.add(m0);
+				p.add(member);
 			}
 			
 			p.state = Pack.State.hunting;
@@ -1098,18 +1098,18 @@ public class Pack
 			int m = (int)(Random.value * 3) + 2;
 			
 			for (int i = 0; i < m; i++) {
-				Tile s = getSpawnTile(t, i);
+				Tile spawnTile = getSpawnTile(t, i);
 				
-				if (s == null) {
+				if (spawnTile == null) {
 					continue;
 				}
 				
-				Flores m0 = new Flores(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
+				Flores member = new Flores(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z);
 				
-				m0.pack = p;
-				m0.Direction = (byte)Random.Range(0, 4);
+				member.pack = p;
+				member.Direction = (byte)Random.Range(0, 4);
 				
-				p.add(m0);
+				p.add(member);
 			}
 			
 			p.state = Pack.State.hunting;
@@ -1125,18 +1125,18 @@ public class Pack
 			int m = 1;
 			
 			for (int i = 0; i < m; i++) {
-				Tile s = getSpawnTile(t, i);
+				Tile spawnTile = getSpawnTile(t, i);
 				
-				if (s == null) {
+				if (spawnTile == null) {
 					continue;
 				}
 				
-				Bear m0 = new Bear(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
+				Bear member = new Bear(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z);
 				
-				m0.pack = p;
-				m0.Direction = (byte)Random.Range(0, 4);
+				member.pack = p;
+				member.Direction = (byte)Random.Range(0, 4);
 				
-				p.add(m0);
+				p.add(member);
 			}
 			
 			p.state = Pack.State.hunting;
@@ -1152,18 +1152,18 @@ public class Pack
 			int m = 1;
 			
 			for (int i = 0; i < m; i++) {
-				Tile s = getSpawnTile(t, i);
+				Tile spawnTile = getSpawnTile(t, i);
 				
-				if (s == null) {
+				if (spawnTile == null) {
 					continue;
 				}
 				
-				Rabbit m0 = new Rabbit(s.gameObject.transform.position.x, s.gameObject.transform.position.z);
+				Rabbit member = new Rabbit(spawnTile.gameObject.transform.position.x, spawnTile.gameObject.transform.position.z);
 				
-				m0.pack = p;
-				m0.Direction = (byte)Random.Range(0, 4);
+				member.pack = p;
+				member.Direction = (byte)Random.Range(0, 4);
 				
-				p.add(m0);
+				p.add(member);
 			}
 			
 			p.state = Pack.State.idle;

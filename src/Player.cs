@@ -224,9 +224,9 @@ public class Player : Mob {
             return direction;
         }
         set {
-            // animator cycles through walk frames. Values 1 and 3 share the standing frame, 2 uses
+            // moveFrame cycles through walk frames. Values 1 and 3 share the standing frame, 2 uses
             // frame 1, and any other value uses frame 2.
-            int animator = Utility.animate(moveTime, 60, 4);
+            int moveFrame = Utility.animate(moveTime, 60, 4);
             if (value == Utility.UP) {
                 // Priority order: the hurt frame first, then the first half of the attack, then
                 // the second half, then walking. The head keeps its 0 frame except while hurt.
@@ -241,11 +241,11 @@ public class Player : Mob {
                 else if (damage > 0 && attackTime + ATTACK_LENGTH > Time.time) {
                     setBodyAttackSprite(value, 1);
                 }
-                else if (moving == false || animator == 1 || animator == 3) {
+                else if (moving == false || moveFrame == 1 || moveFrame == 3) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.up_0];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.up_0];
                 }
-                else if (animator == 2) {
+                else if (moveFrame == 2) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.up_1];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.up_1];
                 }
@@ -267,11 +267,11 @@ public class Player : Mob {
                 else if (damage > 0 && attackTime + ATTACK_LENGTH > Time.time) {
                     setBodyAttackSprite(value, 1);
                 }
-                else if (moving == false || animator == 1 || animator == 3) {
+                else if (moving == false || moveFrame == 1 || moveFrame == 3) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.down_0];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.down_0];
                 }
-                else if (animator == 2) {
+                else if (moveFrame == 2) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.down_1];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.down_1];
                 }
@@ -293,11 +293,11 @@ public class Player : Mob {
                 else if (damage > 0 && attackTime + ATTACK_LENGTH > Time.time) {
                     setBodyAttackSprite(value, 1);
                 }
-                else if (moving == false || animator == 1 || animator == 3) {
+                else if (moving == false || moveFrame == 1 || moveFrame == 3) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.left_0];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.left_0];
                 }
-                else if (animator == 2) {
+                else if (moveFrame == 2) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.left_1];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.left_1];
                 }
@@ -319,11 +319,11 @@ public class Player : Mob {
                 else if (damage > 0 && attackTime + ATTACK_LENGTH > Time.time) {
                     setBodyAttackSprite(value, 1);
                 }
-                else if (moving == false || animator == 1 || animator == 3) {
+                else if (moving == false || moveFrame == 1 || moveFrame == 3) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.right_0];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.right_0];
                 }
-                else if (animator == 2) {
+                else if (moveFrame == 2) {
                     gameObject.renderer.material.mainTexture = bodySpritePack[Frame.right_1];
                     toolObject.renderer.material.mainTexture = toolSpritePack[Frame.right_1];
                 }
@@ -644,21 +644,21 @@ public class Player : Mob {
         }
         for (int y = 0; y < UI.INVENTORY_GRID_Y; y++) {
             for (int x = 0; x < UI.INVENTORY_GRID_X; x++) {
-                Item type = inventory[x,y];
+                Item slotItem = inventory[x,y];
                 // First pass: top up existing stacks of the same type in row-major order. Any
                 // overflow stays in i and carries on to the next matching stack.
-                if (type != null && type.ItemType == i.ItemType && type.Stack < type.maxStack) {
-                    int temp = type.maxStack - type.Stack;
+                if (slotItem != null && slotItem.ItemType == i.ItemType && slotItem.Stack < slotItem.maxStack) {
+                    int space = slotItem.maxStack - slotItem.Stack;
                     // extra is what is left over after filling this stack. For example, with
-                    // maxStack 10, a stack of 7 and an incoming stack of 5: temp is 3, extra is 2,
+                    // maxStack 10, a stack of 7 and an incoming stack of 5: space is 3, extra is 2,
                     // the slot becomes 10 and i is left with 2.
-                    int extra = i.Stack - temp;
+                    int extra = i.Stack - space;
                     if (extra > 0) {
-                        type.Stack += temp;
+                        slotItem.Stack += space;
                         i.Stack = extra;
                     }
                     else {
-                        type.Stack += i.Stack;
+                        slotItem.Stack += i.Stack;
                         calculateLightLevel();
                         return null;
                     }
@@ -715,8 +715,8 @@ public class Player : Mob {
     public Point getInventoryItem(List<Item.Type> items) {
         for (int y = 0; y < UI.INVENTORY_GRID_Y; y++) {
             for (int x = 0; x < UI.INVENTORY_GRID_X; x++) {
-                Item type = inventory[x,y];
-                if (type != null && items.Contains(type.ItemType)) {
+                Item slotItem = inventory[x,y];
+                if (slotItem != null && items.Contains(slotItem.ItemType)) {
                     return new Point(x,y);
                 }
             }

@@ -63,7 +63,7 @@ public class Projectile : Entity
         base.spawnGameObject(X, Y);
 
         /* spawn it BUT CHANGE LAYER TO MOBS */
-        gameObject = Utility.createBox("type", Player.material, new Vector3(X, 0, Y), Utility.VECT_MOB_LAYER, Utility.PROJECTLE_SCALE_V3);
+        gameObject = Utility.createBox("type", Player.material, new Vector3(X, 0, Y), Utility.VECT_MOB_LAYER, Utility.PROJECTILE_SCALE_V3);
 
         // Requires Projectile.loadResources to have run and the ammo type to have a texture array,
         // else the lookup throws; the direction byte indexes 0..3.

@@ -523,17 +523,17 @@ public class UI : MonoBehaviour
                         GUI.DrawTexture (hintRect, textures [UI.Sprite.hint_hunger]);
                     }
 
-                    // Draw item's name
+                    // Draw the player's name
                     if (player.name != null && player.name.Count > 0) {
-                        Texture2D itemName = Language.renderText (player.name, Color.white);
+                        Texture2D nameTexture = Language.renderText (player.name, Color.white);
 
-                        int drawX = 400 - itemName.width;
+                        int drawX = 400 - nameTexture.width;
                         int drawY = 580 - 215 - 20;
 
-                        GUI.DrawTexture (new Rect (drawX - 4, drawY - 4, itemName.width * 2 + 8, itemName.height * 2 + 8), itemNameBackground);
-                        GUI.DrawTexture (new Rect (drawX, drawY, itemName.width * 2, itemName.height * 2), itemName);
+                        GUI.DrawTexture (new Rect (drawX - 4, drawY - 4, nameTexture.width * 2 + 8, nameTexture.height * 2 + 8), itemNameBackground);
+                        GUI.DrawTexture (new Rect (drawX, drawY, nameTexture.width * 2, nameTexture.height * 2), nameTexture);
 
-                        Destroy (itemName);
+                        Destroy (nameTexture);
                     }
                 }
 
@@ -709,8 +709,8 @@ public class UI : MonoBehaviour
                                     // Chest cursor x values are negative. The CHEST_LAST column (x
                                     // = -10) maps to the last container column, and each step left
                                     // maps one column further left; y selects the row.
-                                    int holdingVarible = -CHEST_LAST.x + inventoryPosition.x + Block.CONTAINER_WIDTH - 1 + inventoryPosition.y * Block.CONTAINER_WIDTH;
-                                    if (holdingVarible == j * Block.CONTAINER_WIDTH + i) {
+                                    int cursorSlot = -CHEST_LAST.x + inventoryPosition.x + Block.CONTAINER_WIDTH - 1 + inventoryPosition.y * Block.CONTAINER_WIDTH;
+                                    if (cursorSlot == j * Block.CONTAINER_WIDTH + i) {
                                         Texture2D itemName = Language.getNameTexture (currentItem, Color.white);
                                         if (itemName != null) {
                                             drawName (craftGridRect.x + i * 40 + (i + 1) * 5, craftGridRect.y + j * 40 + (j + 1) * 5, itemName);
@@ -1174,20 +1174,20 @@ public class UI : MonoBehaviour
         // line index.
         for (int i = 0; i < currentWrittenItem.text.Count; i++) {
             if (currentWrittenItem.text [i].Count > 0) {
-                Texture2D itemName = Language.renderText (currentWrittenItem.text [i], Color.black);
-                GUI.DrawTexture (new Rect (x, y + i * (currentWrittenItem.vSpacing + 5), itemName.width * 5, itemName.height * 5), itemName);
+                Texture2D lineTexture = Language.renderText (currentWrittenItem.text [i], Color.black);
+                GUI.DrawTexture (new Rect (x, y + i * (currentWrittenItem.vSpacing + 5), lineTexture.width * 5, lineTexture.height * 5), lineTexture);
 
                 if (drawCursor && i == currentWrittenItem.text.Count - 1) {
                     // The cursor follows the last line's text while one more minimum-width letter
                     // fits in WRITING_MAX_WIDTH; otherwise it drops to the start of the line after
                     // currentLineNumber.
-                    if (itemName.width * 5 + Language.CHARACTER_MIN_DIMENSION * 5 <= WRITING_MAX_WIDTH) {
-                        GUI.DrawTexture (new Rect (x + itemName.width * 5, y + i * (currentWrittenItem.vSpacing + 5) + (currentWrittenItem.vSpacing / 5 - Language.cursor.h) * 5, Language.cursor.w * 5, Language.cursor.h * 5), Language.cursorTexture);
+                    if (lineTexture.width * 5 + Language.CHARACTER_MIN_DIMENSION * 5 <= WRITING_MAX_WIDTH) {
+                        GUI.DrawTexture (new Rect (x + lineTexture.width * 5, y + i * (currentWrittenItem.vSpacing + 5) + (currentWrittenItem.vSpacing / 5 - Language.cursor.h) * 5, Language.cursor.w * 5, Language.cursor.h * 5), Language.cursorTexture);
                     } else {
                         GUI.DrawTexture (new Rect (x, y + (currentLineNumber + 1) * (currentWrittenItem.vSpacing + 5) + (currentWrittenItem.vSpacing / 5 - Language.cursor.h) * 5, Language.cursor.w * 5, Language.cursor.h * 5), Language.cursorTexture);
                     }
                 }
-                Destroy (itemName);
+                Destroy (lineTexture);
             }
         }
         // An empty current line draws nothing above, so its cursor is drawn here at the line

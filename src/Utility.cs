@@ -27,7 +27,7 @@ public static class Utility {
 	public static readonly Vector3 MOB_LARGE_SCALE_V3 = new Vector3(MOB_LARGE_SCALE, MOB_LARGE_SCALE, MOB_LARGE_SCALE);
 	
 	public static readonly int PROJECTILE_SCALE = 8;
-	public static readonly Vector3 PROJECTLE_SCALE_V3 = new Vector3(PROJECTILE_SCALE,PROJECTILE_SCALE,PROJECTILE_SCALE);
+	public static readonly Vector3 PROJECTILE_SCALE_V3 = new Vector3(PROJECTILE_SCALE,PROJECTILE_SCALE,PROJECTILE_SCALE);
 	
 	public static readonly int CHUNK_SCALE = Chunk.DIMENSION * BLOCK_SCALE;
 	public static readonly Vector3 CHUNK_SCALE_V3 = new Vector3(CHUNK_SCALE, CHUNK_SCALE, CHUNK_SCALE);
@@ -76,14 +76,14 @@ public static class Utility {
 	}
 	
 	/// <summary>
-	/// Picks a frame from 0 to frames-1. Time is scaled to hundredths, wrapped into a cycle of i
-	/// steps, and each frame covers i/frames steps. For example, time 1.23, i 50, frames 5: 123 %
-	/// 50 is 23, divided by 10 gives frame 2. i must be positive.
+	/// Picks a frame from 0 to frames-1. Time is scaled to hundredths, wrapped into a cycle of
+	/// cycle steps, and each frame covers cycle/frames steps. For example, time 1.23, cycle 50,
+	/// frames 5: 123 % 50 is 23, divided by 10 gives frame 2. cycle must be positive.
 	/// </summary>
-	public static int animate (float time, int i, int frames) {
+	public static int animate (float time, int cycle, int frames) {
 		int local_time = (int)(time * 100);
 		
-		return (int) ((local_time % i) / ((float) i / frames));
+		return (int) ((local_time % cycle) / ((float) cycle / frames));
 	}
 	
 	/// <summary>

@@ -47,7 +47,7 @@ public class World
 		}
 	}
 	
-	public void TEMP_FUNCTION_INTIALIZE()
+	public void buildLoadedChunks()
 	{
 		int loadRadius = 0;
 		// With a radius of 0 both loops run zero times, so only chunks already in loadedChunks get
@@ -171,7 +171,7 @@ public class World
 		}
 		
 		Pack removePack = null;
-		List<Pack> removeSubPacks = new List<Pack>();
+		List<Pack> removeUnloadedPacks = new List<Pack>();
 		// Empty and unloaded packs are collected and removed after the loop, because the list
 		// cannot change during foreach. Only one empty pack is removed per call.
 		foreach(Pack p in this.packs) {
@@ -180,15 +180,15 @@ public class World
 				continue;
 			}
 			if(p.unloaded) {
-				removeSubPacks.Add(p);
+				removeUnloadedPacks.Add(p);
 				continue;
 			}
 				
 			p.update();
 		}
 		
-		if(removeSubPacks.Count > 0) {
-			foreach(Pack p in removeSubPacks) {
+		if(removeUnloadedPacks.Count > 0) {
+			foreach(Pack p in removeUnloadedPacks) {
 				lock(this.packs) this.packs.Remove(p);
 			}
 		}
@@ -334,9 +334,9 @@ public class World
 		
 		Tile sTile = c.getTile(t.x, t.y-1);
 		if( sTile == null ) {	//try to adjust for it being out of bounds
-			Chunk nChunk = getChunk(c.X, c.Y+1);
-			if(nChunk != null)
-				sTile = nChunk.getTile(t.x, Chunk.DIMENSION-1); 
+			Chunk sChunk = getChunk(c.X, c.Y+1);
+			if(sChunk != null)
+				sTile = sChunk.getTile(t.x, Chunk.DIMENSION-1); 
 		}
 		return sTile;
 	}
@@ -394,7 +394,7 @@ public class World
 		
 		// Negating the rounded coordinate matches the mirrored x axis. C# % keeps the sign of the
 		// dividend, so a negative remainder is wrapped into 0..DIMENSION-1 below. With DIMENSION
-		// 16, a remainder of -3 becomes 13.
+		// 8, a remainder of -3 becomes 5.
 		int tile_x = -(int)(Math.Round(worldPos.x / Utility.BLOCK_SCALE)) % Chunk.DIMENSION;
 		int tile_z = -(int)(Math.Round(worldPos.z / Utility.BLOCK_SCALE)) % Chunk.DIMENSION;
 		

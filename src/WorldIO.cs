@@ -345,7 +345,7 @@ public class WorldIO {
         for (byte h = 0; h < Chunk.DIMENSION; h++) {
             for (byte w = 0; w < Chunk.DIMENSION; w++) {
                 // The entries are row-major by h and then w, the same order writeChunk writes
-                // them. With DIMENSION 16, tile (w=3,h=2) is entry 35.
+                // them. With DIMENSION 8, tile (w=3,h=2) is entry 19.
                 string tileString = tileLines[h * Chunk.DIMENSION + w];
                 string[] tileParse = tileString.Split('{');
                 Tile t = new Tile(c,w,h,(Tile.Type)Convert.ToInt32(tileParse[0]));
@@ -364,10 +364,10 @@ public class WorldIO {
                     // A block entry is "type{data,drops,[container]". The '[' divides the two
                     // scalars from the item list.
                     string[] blockParams = blockParse[1].Split('[');
-                    string[] paritalParams = blockParams[0].Split(',');
+                    string[] partialParams = blockParams[0].Split(',');
 
-                    b.Data = Convert.ToUInt32(paritalParams[0]);
-                    b.loot.dropsLeft = Convert.ToInt32(paritalParams[1]);
+                    b.Data = Convert.ToUInt32(partialParams[0]);
+                    b.loot.dropsLeft = Convert.ToInt32(partialParams[1]);
 
                     if (!blockParams[1].Equals(EMPTY_ELEMENT + "]")) {
                         // Container items are "type(stack,x,y,data),". Splitting on ")," leaves
@@ -409,55 +409,55 @@ public class WorldIO {
                 string[] mobLines = basic[1].Split(new string[] { "),"}, StringSplitOptions.None);
                 foreach (string mobLine in mobLines) {
                     if (mobLine.Equals(string.Empty)) { continue; }
-                    string[] b1 = mobLine.Split('(');
+                    string[] mobParse = mobLine.Split('(');
                     // Fields of a living mob are aiDirection, moving flag (1 or 0), X, Y. They are
                     // in the same order as writeNPC.
-                    string[] params1 = b1[1].Split(',');
+                    string[] mobParams = mobParse[1].Split(',');
 
-                    Mob.Type t = (Mob.Type)Convert.ToInt32(b1[0]);
+                    Mob.Type t = (Mob.Type)Convert.ToInt32(mobParse[0]);
                     NPC npc = null;
                     if (t == Mob.Type.deer_adult) {
-                        npc = new Deer((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]), 
+                        npc = new Deer((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]), 
                                             Deer.Type.adult);
                     }
                     else if (t == Mob.Type.deer_baby) {
-                        npc = new Deer((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]),
+                        npc = new Deer((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]),
                                             Deer.Type.baby);
                     }
                     else if (t == Mob.Type.wolf) {
-                        npc = new Wolf((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]));
+                        npc = new Wolf((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]));
                     }
                     else if (t == Mob.Type.sheep) {
-                        npc = new Sheep((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]));
+                        npc = new Sheep((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]));
                     }
                     else if (t == Mob.Type.neanderthal) {
-                        npc = new Neanderthal((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]));
+                        npc = new Neanderthal((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]));
                     }
                     else if (t == Mob.Type.flores) {
-                        npc = new Flores((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]));
+                        npc = new Flores((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]));
                     }
                     else if (t == Mob.Type.bear) {
-                        npc = new Bear((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]));
+                        npc = new Bear((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]));
                     }
                     else if (t == Mob.Type.rabbit) {
-                        npc = new Rabbit((float)Convert.ToDouble(params1[2]),
-                                            (float)Convert.ToDouble(params1[3]));
+                        npc = new Rabbit((float)Convert.ToDouble(mobParams[2]),
+                                            (float)Convert.ToDouble(mobParams[3]));
                     }
                     else {
                         Debug.Log("ERROR: FAILED TO LOAD A MOB TYPE: " + (int)t);
                         continue;
                     }
                     
-                    npc.aiDirection = Convert.ToByte(params1[0]);
+                    npc.aiDirection = Convert.ToByte(mobParams[0]);
                     npc.Direction = npc.aiDirection;
-                    npc.moving = Convert.ToByte(params1[1]) == 1;
+                    npc.moving = Convert.ToByte(mobParams[1]) == 1;
                     npc.pack = p;
                     p.add(npc);
                 }
@@ -477,42 +477,42 @@ public class WorldIO {
             foreach (string mobLine in mobLines) {
                 if (mobLine.Equals(string.Empty)) { continue; }
 
-                string[] b1 = mobLine.Split('(');
-                string[] params1 = b1[1].Split(',');
+                string[] mobParse = mobLine.Split('(');
+                string[] mobParams = mobParse[1].Split(',');
                 
-                Mob.Type t = (Mob.Type)Convert.ToInt32(b1[0]);
+                Mob.Type t = (Mob.Type)Convert.ToInt32(mobParse[0]);
                 NPC npc = null;
                 if (t == Mob.Type.deer_adult) {
-                    npc = new Deer((float)Convert.ToDouble(params1[1]),
-                                            (float)Convert.ToDouble(params1[2]), Deer.Type.adult);
+                    npc = new Deer((float)Convert.ToDouble(mobParams[1]),
+                                            (float)Convert.ToDouble(mobParams[2]), Deer.Type.adult);
                 }
                 else if (t == Mob.Type.deer_baby) {
-                    npc = new Deer((float)Convert.ToDouble(params1[1]),
-                                        (float)Convert.ToDouble(params1[2]), Deer.Type.baby);
+                    npc = new Deer((float)Convert.ToDouble(mobParams[1]),
+                                        (float)Convert.ToDouble(mobParams[2]), Deer.Type.baby);
                 }
                 else if (t == Mob.Type.wolf) {
-                    npc = new Wolf((float)Convert.ToDouble(params1[1]),
-                                        (float)Convert.ToDouble(params1[2]));
+                    npc = new Wolf((float)Convert.ToDouble(mobParams[1]),
+                                        (float)Convert.ToDouble(mobParams[2]));
                 }
                 else if (t == Mob.Type.sheep) {
-                    npc = new Sheep((float)Convert.ToDouble(params1[1]),
-                                        (float)Convert.ToDouble(params1[2]));
+                    npc = new Sheep((float)Convert.ToDouble(mobParams[1]),
+                                        (float)Convert.ToDouble(mobParams[2]));
                 }
                 else if (t == Mob.Type.rabbit) {
-                    npc = new Rabbit((float)Convert.ToDouble(params1[1]),
-                                        (float)Convert.ToDouble(params1[2]));
+                    npc = new Rabbit((float)Convert.ToDouble(mobParams[1]),
+                                        (float)Convert.ToDouble(mobParams[2]));
                 }
                 else if (t == Mob.Type.bear) {
-                    npc = new Bear((float)Convert.ToDouble(params1[1]),
-                                        (float)Convert.ToDouble(params1[2]));
+                    npc = new Bear((float)Convert.ToDouble(mobParams[1]),
+                                        (float)Convert.ToDouble(mobParams[2]));
                 }
                 else if (t == Mob.Type.neanderthal) {
-                    npc = new Neanderthal((float)Convert.ToDouble(params1[1]),
-                                        (float)Convert.ToDouble(params1[2]));
+                    npc = new Neanderthal((float)Convert.ToDouble(mobParams[1]),
+                                        (float)Convert.ToDouble(mobParams[2]));
                 }
                 else if (t == Mob.Type.flores) {
-                    npc = new Flores((float)Convert.ToDouble(params1[1]),
-                                        (float)Convert.ToDouble(params1[2]));
+                    npc = new Flores((float)Convert.ToDouble(mobParams[1]),
+                                        (float)Convert.ToDouble(mobParams[2]));
                 }
                 else {
                     Debug.Log("ERROR: FAILED TO LOAD A MOB TYPE: " + (int)t);
@@ -522,7 +522,7 @@ public class WorldIO {
                 // any change die() makes to it.
                 npc.health = 0;
                 npc.die();
-                npc.loot.dropsLeft = Convert.ToInt32(params1[0]);
+                npc.loot.dropsLeft = Convert.ToInt32(mobParams[0]);
                 npc.chunk = c;
                 c.deadMobs.Add(npc);
             }
@@ -767,31 +767,31 @@ public class WorldIO {
     {
         if (line.Equals(separator + EMPTY_ELEMENT)) { return null; }
         
-        string[] params1 = line.Split(separator);
-        Item.Type t = (Item.Type)Convert.ToInt32(params1[0]);
-        string[] params2 = params1[1].Split(',');
+        string[] itemParse = line.Split(separator);
+        Item.Type t = (Item.Type)Convert.ToInt32(itemParse[0]);
+        string[] itemParams = itemParse[1].Split(',');
         Item i;
         if (shouldSpawn) {
             i = new Item(t,c,
-                (float)Convert.ToDouble(params2[1]),
-                (float)Convert.ToDouble(params2[2])
+                (float)Convert.ToDouble(itemParams[1]),
+                (float)Convert.ToDouble(itemParams[2])
             );
         }
         else {
             i = new Item(t);
         }
-        i.Stack = Convert.ToInt32(params2[0]);
+        i.Stack = Convert.ToInt32(itemParams[0]);
         if (i.life != Item.NO_LIFE) {
-            i.life = Convert.ToInt32(params2[3]);
+            i.life = Convert.ToInt32(itemParams[3]);
         }
         else if (i.tool != null && i.tool.maxDurability != Item.Tool.DUR_INFINITE) {
-            i.tool.durability = Convert.ToInt32(params2[3]);
+            i.tool.durability = Convert.ToInt32(itemParams[3]);
         }
         else if (i.armour != null && i.armour.maxDurability != Item.Tool.DUR_INFINITE) {
-            i.armour.durability = Convert.ToInt32(params2[3]);
+            i.armour.durability = Convert.ToInt32(itemParams[3]);
         }
         else {
-            i.Data = Convert.ToUInt32(params2[3]);
+            i.Data = Convert.ToUInt32(itemParams[3]);
         }
 
         return i;
