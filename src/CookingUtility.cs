@@ -194,8 +194,8 @@ public class CookingUtility
 	}
 	
 	/// <summary>
-	/// Scans the full container width, which includes the cooking slots, unlike the fuel loop that
-	/// stops at COOKING_TARGET.
+	/// Scans the full container width, the same fuel slots as the fuel loop, since CONTAINER_WIDTH
+	/// equals COOKING_TARGET.
 	/// </summary>
 	public static bool hasFuel(Block b)
 	{

@@ -1094,8 +1094,8 @@ public class Game : MonoBehaviour {
                                 // Chest slot index = (x - CHEST_LAST.x + CONTAINER_WIDTH - 1) + y
                                 // * CONTAINER_WIDTH. The rightmost column, x == CHEST_LAST.x, maps
                                 // to column CONTAINER_WIDTH - 1. Columns to its left count down
-                                // from there. With a width of 4, the cell one left of CHEST_LAST
-                                // on row 2 gives 2 + 8 = 10.
+                                // from there. With a width of 6, the cell one left of CHEST_LAST
+                                // on row 2 gives 4 + 12 = 16.
                                 int offset = ( -UI.CHEST_LAST.x + UI.inventoryPosition.x + Block.CONTAINER_WIDTH - 1 ) + (UI.inventoryPosition.y * Block.CONTAINER_WIDTH);
 
                                 // The bounds check keeps a cursor outside the container from
@@ -1610,7 +1610,7 @@ public class Game : MonoBehaviour {
                     this.audio.PlayOneShot(this.audio.clip);
                 } else if (Input.GetButtonDown("Attack")) {
                     // The grid is read row by row: index = x + y * CRAFTING_GRID_X. With a grid
-                    // width of 4, the cell (1, 2) is product 9. An index past the product count is
+                    // width of 6, the cell (1, 2) is product 13. An index past the product count is
                     // refused with an error sound.
                     selectedRecipe = UI.craftingPosition.x + UI.craftingPosition.y * UI.CRAFTING_GRID_X;
 

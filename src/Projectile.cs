@@ -37,7 +37,7 @@ public class Projectile : Entity
 
     //  SPRITE ASSOCIATED
     /* different types get different array of texture */
-    public static Dictionary<Item.Type, Texture2D[]> textures; //  index 0 = up .. 1 = down .. 2 = left .. 3 = right
+    public static Dictionary<Item.Type, Texture2D[]> textures; //  index 0 = down .. 1 = right .. 2 = up .. 3 = left
 
 
 

@@ -1005,12 +1005,10 @@ public class WorldIO {
         t += ",";
         t += c.h;
         t += ",";
-        byte b;
         byte[,] pixels = c.pixels;
         for (int i=0;i<pixels.GetLength(0);i++) {
             for (int j=0;j<pixels.GetLength(1);j++) {
-                b = pixels[i,j];
-                t += b;
+                t += pixels[i,j];
             }
         }
         return t;
