@@ -146,8 +146,8 @@ public static class WorldGenerator
                     currentSeed = mainSeed + 7483;
                     float val4 = perlinNoise((blockOffsetX + x * Chunk.DIMENSION) * 0.4f, (blockOffsetY + y * Chunk.DIMENSION) * 0.4f, 0.7f);
                     // Boulder blocks sit at < -0.5, inside the stone-tile band (< -0.45), so a
-                    // boulder always stands on stone ground. The forest's stone below uses thresholds
-                    // the other way round.
+                    // boulder always stands on stone ground. The forest's stone below uses
+                    // thresholds the other way round.
                     if (val4 < -0.5f)
                     {
                         b = new Block(t, Block.Type.stone);
